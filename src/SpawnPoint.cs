@@ -1,0 +1,106 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public delegate void ZombieSpawned();
+/// <summary>
+/// Holds zombies waiting to appear here and releases at most one every spawnDelay seconds while
+/// spawning is allowed.
+/// </summary>
+public class SpawnPoint : MonoBehaviour 
+{
+    public event ZombieSpawned zombieSpawned;
+    private Vector3 screenPoint;
+
+    public bool canSpawn = true;
+    private bool forceSpawn;
+    public Queue zombieQueue = new Queue();
+
+    private BaseZombie zombieTransformHolder;
+    public float spawnDelay = 1f;
+    // Use this for initialization
+    void Start () {
+    }
+
+    void OnEnable()
+    {
+        zombieQueue.Clear();
+        // Started by name so that StopCoroutine by name in OnDisable can end it.
+        StartCoroutine("Spawner");
+    }
+
+    void OnDisable()
+    {
+        zombieQueue.Clear();
+        StopCoroutine("Spawner");
+    }
+
+    /// <summary>
+    /// Enables or disables spawing on this spawn point.  
+    /// Forcing it will empty the spawn point of all zombies
+    /// </summary>
+    /// <param name="toggle">If set to <c>true</c> toggle.</param>
+    /// <param name="forced">If set to <c>true</c> forced.</param>
+    public void ToggleSpawning(bool toggle, bool forced)
+    {
+        // The queue is emptied only when spawning was already off and the call is forced. The
+        // queued zombies are handed back to the current block.
+        if(!canSpawn && forced)
+        {
+            ClearQueue();
+        }
+
+        canSpawn = toggle;
+        forceSpawn = forced;
+    }
+
+    public void PushZombie(BaseZombie enemy)
+    {
+        // isQueued stops a zombie from being queued twice across spawn points, and its components
+        // stay off until it is released.
+        if(!enemy.isQueued)
+        {
+            enemy.ToggleComponents(false);
+            enemy.isQueued = true;
+            zombieQueue.Enqueue(enemy);
+        }
+    }
+
+    public void ClearQueue()
+    {
+        while (zombieQueue.Count > 0) 
+        {
+            zombieTransformHolder = zombieQueue.Dequeue() as BaseZombie;
+            zombieTransformHolder.isQueued = false;
+            CityManager.Instance.currentBlock.RespawnZombie(zombieTransformHolder);
+        }
+        zombieQueue.Clear();
+    }
+
+    IEnumerator Spawner()
+    {
+        if(zombieQueue.Count > 0 &&
+            canSpawn == true)
+        {
+            zombieTransformHolder = zombieQueue.Dequeue() as BaseZombie;
+            
+            if(zombieTransformHolder == null)
+            {
+                // A null entry does not end the method here, so the next line throws.
+                yield return null;
+            }
+
+            zombieTransformHolder.transform.position = transform.position;
+            zombieTransformHolder.isQueued = false;
+            zombieTransformHolder.ToggleComponents(true);
+            if(zombieSpawned != null)
+            {
+                zombieSpawned();
+            }    
+        }
+        yield return Yielders.Get(spawnDelay);
+        // Each pass starts a new coroutine by reference, not by name, so StopCoroutine("Spawner")
+        // in OnDisable only stops the first one. Deactivating the object stops them all.
+        StartCoroutine(Spawner());
+    }
+}
