@@ -80,7 +80,7 @@ public class NavigationBar : MonoBehaviour
     void OnClickReward(string sc)
     {
         TransitionManager.instance.onSceneFinishLoad -= OnClickReward;
-        RewardsManager.Instance.RewardCount = 1;
+        RewardManager.Instance.RewardCount = 1;
     }
 
     public void OnClickBack()

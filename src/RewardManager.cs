@@ -21,6 +21,8 @@ public class RewardManager : MonoBehaviour
 	
 	public List<string> Labels {get;private set;}
 
+	public int RewardCount {get;set;}
+
 	float minValue = 0.1f;
 	Rewards rewards;
 	PlayerData playerData;

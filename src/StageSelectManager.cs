@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System;
+using StageSelect;
 
 /// <summary>
 /// Builds the stage map from the CSV tables and saved progress, and opens the popup for a clicked

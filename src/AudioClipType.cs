@@ -1,0 +1,5 @@
+public enum AudioClipType
+{
+	SFX,
+	BGM
+}

@@ -1,0 +1,6 @@
+public enum CarWeaponsSlotType
+{
+	Main,
+	Side,
+	Wheel
+}

@@ -1,0 +1,8 @@
+namespace CityObjects {
+	public enum ObjectType
+	{
+		CenterBlock,
+		SideBlock,
+		Exit
+	}
+}

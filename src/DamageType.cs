@@ -1,0 +1,10 @@
+public enum DamageType
+{
+	Gatling,
+	TeslaCoil,
+	Laser,
+	Flamethrower,
+	MissileLauncher,
+	Gravity,
+	Car
+}

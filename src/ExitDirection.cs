@@ -1,0 +1,7 @@
+public enum ExitDirection
+{
+	North,
+	South,
+	East,
+	West
+}

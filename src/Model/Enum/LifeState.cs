@@ -1,0 +1,7 @@
+namespace Model.Enum {
+	public enum LifeState
+	{
+		ALIVE,
+		DEAD
+	}
+}

@@ -1,0 +1,6 @@
+public enum SideWeaponType
+{
+	none,
+	Shotgun,
+	RocketPod
+}

@@ -1,0 +1,8 @@
+public enum UnlockablesType
+{
+	Cars,
+	Weapons,
+	SideWeapons,
+	Weather,
+	Zombies
+}

@@ -1,0 +1,6 @@
+public enum VehicleAttributes
+{
+	Speed,
+	Health,
+	Defense
+}

@@ -1,0 +1,6 @@
+public enum WeaponAttributes
+{
+	Damage,
+	Range,
+	Delay
+}

@@ -1,0 +1,5 @@
+public enum WheelWeaponType
+{
+	none,
+	Spikes
+}

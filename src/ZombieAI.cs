@@ -1,0 +1,7 @@
+/// <summary>
+/// A zombie's AI state.
+/// </summary>
+public class ZombieAI
+{
+	public Model.Enum.LifeState lifeState = Model.Enum.LifeState.ALIVE;
+}

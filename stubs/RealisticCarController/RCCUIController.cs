@@ -1,0 +1,7 @@
+// Stand-in for the Realistic Car Controller package's touch control (a gas or brake pedal).
+using UnityEngine;
+
+public class RCCUIController : MonoBehaviour
+{
+	public bool pressing;
+}

@@ -1,0 +1,23 @@
+using Xunit;
+
+public class CSVParserTests
+{
+	[Fact]
+	public void MapsRowsOntoTypedObjectsUnderTheWrappingField()
+	{
+		GameRun.Reset();
+		StageDatasManager stages = CSVParser.ParseCSVFile<StageDatasManager>("TestData/Stages", "StageList");
+
+		Assert.Equal(2, stages.StageList.Count);
+		StageData first = stages.StageList[0];
+		Assert.Equal("Test1", first.Name);
+		Assert.Equal("Endless", first.StageType);
+		Assert.True(first.IsCompleted);
+		Assert.Equal((WeatherType)1, first.Weather);
+		Assert.Equal(7, first.StageLength);
+		Assert.Equal(12.5f, first.TimeLimit);
+		Assert.Equal(new[] { "A", "B" }, first.MissionList);
+		Assert.False(stages.StageList[1].IsCompleted);
+		Assert.Equal(new[] { "C" }, stages.StageList[1].MissionList);
+	}
+}
