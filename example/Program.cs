@@ -74,6 +74,7 @@ public static class Program
 		{
 			GameObject go = Host.Find(path);
 			if (go == null) return "no object " + path + "\n";
+			if (!go.activeInHierarchy) return go.name + " (inactive)\n";
 			Show(go.transform, 0, sb);
 		}
 		return sb.ToString();
@@ -87,6 +88,10 @@ public static class Program
 		if (text != null && text.enabled) sb.Append(" \"").Append(text.text).Append('"');
 		TextMesh mesh = t.GetComponent<TextMesh>();
 		if (mesh != null) sb.Append(" \"").Append(mesh.text).Append('"');
+		CanvasGroup group = t.GetComponent<CanvasGroup>();
+		if (group != null) sb.Append(" alpha=").Append(group.alpha.ToString("0.##", CultureInfo.InvariantCulture));
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.fillAmount < 1f) sb.Append(" fill=").Append(image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1, sb);
 	}

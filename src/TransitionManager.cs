@@ -71,9 +71,9 @@ public class TransitionManager : MonoBehaviour {
 	public void SceneSwitch (string sceneName, float delay, float offsetDelay, bool withDesc, string title="", string desc="", string page="1/1") {
 		EnableLoading(true, delay);
 		OnScreenManager.instance.SetInfoIconSmall(string.Empty, string.Empty, false, 0f, string.Empty, true);
-		// Random.Range with ints excludes its upper bound, so the last tip is never chosen. An
-		// empty list would fail at the indexing below.
-		int index = UnityEngine.Random.Range(0, tooltipManager.TutorialList.Count-1);
+		// Random.Range with ints excludes its upper bound, so every tip can be chosen. An empty
+		// list would fail at the indexing below.
+		int index = UnityEngine.Random.Range(0, tooltipManager.TutorialList.Count);
 		TutorialData currentData = tooltipManager.TutorialList[index];
 		
 		if(withDesc) {

@@ -33,6 +33,8 @@ namespace UnityEngine
 			Vector3 pos = position;
 			Quaternion rot = rotation;
 			Vector3 scale = lossyScale;
+			// An object that becomes a root stays in the scene of the root it leaves.
+			if (newParent == null) gameObject.persistent = root.gameObject.persistent;
 			parentTransform?.children.Remove(this);
 			parentTransform = newParent;
 			newParent?.children.Add(this);
