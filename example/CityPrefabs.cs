@@ -3,6 +3,9 @@ using UnityEngine;
 
 public static partial class Host
 {
+	/// <summary>The Game scene's city objects.</summary>
+	static void BuildCityObjects() { }
+
 	static GameObject CenterBlockPrefab() { return Obj("CenterBlock"); }
 
 	static GameObject SideBlockPrefab() { return Obj("SideBlock"); }
