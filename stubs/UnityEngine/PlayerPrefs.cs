@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static void Save()
 		{
 			if (values == null) return;
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true }));
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 
 		/// <summary>Forgets what was read, so the next use reads the file again.</summary>
