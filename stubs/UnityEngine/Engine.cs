@@ -344,7 +344,9 @@ namespace UnityEngine
 				engineType |= t.Assembly == typeof(Engine).Assembly && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component);
 				foreach (FieldInfo f in t.GetFields(AnyInstance))
 				{
+#pragma warning disable SYSLIB0050
 					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || f.IsLiteral) continue;
+#pragma warning restore SYSLIB0050
 					bool userField = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 					if (!engineType && !userField) continue;
 					if (!Serializable(f.FieldType)) continue;
