@@ -2,24 +2,11 @@ using UnityEngine;
 
 public class WorldUiIndicatorPool : AbstractPool<Transform>
 {
-	public static bool hasInstance;
 	public static WorldUiIndicatorPool instance = null;
-	/// <summary>
-	/// The first enabled pool becomes the static instance, as in MissionPool.
-	/// </summary>
+
 	protected override void OnEnabled()
 	{
-		if(!hasInstance)
-		{
-			instance = this;
-			hasInstance = true;
-			base.OnEnabled();
-			hasInstance = initialized;
-		}
-		else
-		{
-			hasInstance = initialized;
-			base.OnEnabled();
-		}
+		instance = this;
+		base.OnEnabled();
 	}
 }
