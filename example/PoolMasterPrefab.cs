@@ -41,9 +41,11 @@ public static partial class Host
 		Set(pool, "manualInitialize", true);
 	}
 
-	/// <summary>A blank effect: a particle system that plays for a second.</summary>
+	/// <summary>A blank effect: a particle system that plays for a second, then parks itself.</summary>
 	static GameObject Effect(string name)
 	{
-		return Obj(name, null, typeof(ParticleSystem));
+		GameObject effect = Obj(name, null, typeof(WFX_AutoDestructShuriken));
+		effect.GetComponent<WFX_AutoDestructShuriken>().OnlyDeactivate = true;
+		return effect;
 	}
 }

@@ -47,5 +47,10 @@ public static class GameRun
 		Assert.True(condition(), "condition not reached in " + max + " frames");
 	}
 
+	public static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 0.001f, "expected " + expected + ", got " + actual);
+	}
+
 	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 }

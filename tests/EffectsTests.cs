@@ -1,0 +1,67 @@
+using System.Linq;
+using S3_Particles;
+using UnityEngine;
+using Xunit;
+
+public class EffectsTests
+{
+	static void Boot()
+	{
+		GameRun.Start("Loader");
+		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
+	}
+
+	static ParticleSystem Playing(string name)
+	{
+		return Object.FindObjectsOfType<ParticleSystem>().SingleOrDefault(p => p.name == name && p.isPlaying);
+	}
+
+	[Fact]
+	public void Particle2DPlaysAPooledEffectWhereTheQuadCameraPutsIt()
+	{
+		Boot();
+		GameObject cam = new GameObject("QuadCam", typeof(Camera)) { tag = "QuadCam" };
+		cam.transform.position = new Vector3(0, 0, -10);
+		Particle2D particles = new Particle2D(0);
+
+		particles.OnScreen("Nuke", new Vector3(640, 360, 99));
+		GameRun.Near(new Vector3(0, 0, -9.5f), Playing("Nuke").transform.position);
+		particles.OnWorld("rubble_explode", new Vector3(1, 2, 0));
+		GameRun.Near(new Vector3(2, 4, 10), Playing("rubble_explode").transform.position);
+		particles.OnScreen("NoSuchEffect");
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AnAutoDestructEffectIsParkedOrDestroyedOnceItStops()
+	{
+		Boot();
+		ParticleManager.instance.Play("Nuke", Vector3.zero, Quaternion.identity);
+		ParticleSystem nuke = Playing("Nuke");
+		ParticleSystem loose = new GameObject("Loose").AddComponent<WFX_AutoDestructShuriken>().GetComponent<ParticleSystem>();
+		loose.Play();
+		loose.duration = 2f;
+
+		Engine.Frames(95);
+		Assert.False(nuke.gameObject.activeSelf);
+		Assert.True(loose != null);
+		Engine.Frames(60);
+		Assert.True(nuke != null);
+		Assert.True(loose == null);
+	}
+
+	[Fact]
+	public void TheFlameThrowerTurnsWithTheAxisUpToNinetyDegrees()
+	{
+		GameRun.Start("MainMenu");
+		FlameThrowerRotator rotator = new GameObject("Flame").AddComponent<FlameThrowerRotator>();
+		rotator.direction = Vector3.up;
+
+		Input.SetAxis("Mouse X", 0.3f);
+		Engine.Frame();
+		Assert.Equal(2f, rotator.transform.localEulerAngles.y, 3);
+		Input.SetAxis("Mouse X", -50f);
+		Engine.Frames(10);
+		Assert.Equal(270f, rotator.transform.localEulerAngles.y, 3);
+	}
+}
