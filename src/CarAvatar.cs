@@ -60,8 +60,8 @@ public class CarAvatar : MonoBehaviour {
 
 	/// <summary>
 	/// Moves the child named name to the mount with zero offset and hides the other children.
-	/// Reparenting shrinks parent, so the child after a moved one is skipped. Returns the last
-	/// child visited, not the match.
+	/// Reparenting shrinks parent, so the index steps back after a move. Returns the last child
+	/// visited, not the match.
 	/// </summary>
 	private Transform SetChildren(Transform parent, Transform target, string name) {
 		Transform child = null;
@@ -72,6 +72,7 @@ public class CarAvatar : MonoBehaviour {
 					child.gameObject.SetActive(true);
 				}
 				child.SetParent(target);
+				i--;
 				child.localPosition = Vector3.zero;
 				child.localRotation = Quaternion.identity;
 				
