@@ -16,6 +16,16 @@ public class MainMenuController : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Shows the profile's coins, rank title and level on the navigation bar.
+	/// </summary>
+	void Start()
+	{
+		PlayerData data = PlayerPrefsManager.Instance.PlayerData;
+		OnScreenManager.instance.SetCoin(data.CurrencyData.Coins);
+		PlayerPrefsManager.Instance.Rankings.GetPlayerRank(data.PlayerInfo.Score);
+	}
+
+	/// <summary>
 	/// Lifts the lock of the object with that name on every Lock of that type; the Locks must have
 	/// been initialized (LockManager.Initialize).
 	/// </summary>
