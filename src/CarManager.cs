@@ -319,7 +319,8 @@ public class CarManager : MonoBehaviour
     {
         // CarName must match a prefab name under CARS_PATH.
         GameObject car = (GameObject)Resources.Load(CARS_PATH + carData.CarName);
-        Transform newStart = startPoints[Random.Range(0, startPoints.Length - 1)];
+        // Mended: the int max is exclusive, so Length (not Length - 1) lets the last start point be picked.
+        Transform newStart = startPoints[Random.Range(0, startPoints.Length)];
         RCCCarControllerV2 rcc = null;
 
         if (car != null)
