@@ -22,5 +22,31 @@ public static partial class Host
 		Obj("WorldUI", null, typeof(WorldUI));
 		Obj("EnemyManager", null, typeof(EnemyManager));
 		BuildCityObjects();
+
+		// What the car meets near its start.
+		Piece("Zombie", new Vector3(-12f, 0f, 12f), "Enemy", "Enemy", typeof(BaseZombie), typeof(Rigidbody));
+		GameObject obstacleCar = Piece("ObstacleCar", new Vector3(12f, 0f, 24f), "Untagged", "Default", typeof(ObstacleCar), typeof(Rigidbody));
+		Paint(obstacleCar);
+		// Solid for projectiles, and a trigger for the car's Vehicle collider.
+		Solid(obstacleCar, new Vector3(2f, 2f, 4f)).isTrigger = true;
+		Piece("Destroyable", new Vector3(-12f, 0f, 30f), "Destroyable", "Default");
+		Piece("Obstacle", new Vector3(12f, 0f, -12f), "Untagged", "Obstacles");
+	}
+
+	static GameObject Piece(string name, Vector3 position, string tag, string layer, params System.Type[] components)
+	{
+		GameObject go = Obj(name, null, components);
+		go.transform.position = position;
+		go.tag = tag;
+		go.layer = LayerMask.NameToLayer(layer);
+		Solid(go, new Vector3(2f, 2f, 4f));
+		return go;
+	}
+
+	static BoxCollider Solid(GameObject go, Vector3 size)
+	{
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = size;
+		return box;
 	}
 }

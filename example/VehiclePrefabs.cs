@@ -18,7 +18,7 @@ public static partial class Host
 	{
 		GameObject car = Obj(name, null, typeof(RCCCarControllerV2), typeof(Rigidbody), typeof(VehicleHealth), typeof(VehicleFrontCollision));
 		car.tag = "Vehicle";
-		car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4f);
+		Solid(car, new Vector3(2f, 1.5f, 4f));
 		CarWeapon weapons = Obj("Weapons", car.transform).AddComponent<CarWeapon>();
 		Set(weapons, "weapons", Named<DamageType>(weapons.transform, true));
 		Set(weapons, "sideWeapons", Named<SideWeaponType>(weapons.transform, true));
@@ -43,7 +43,14 @@ public static partial class Host
 	{
 		GameObject root = Obj("VehicleCommonObjects");
 		VehicleCommonObjects common = root.AddComponent<VehicleCommonObjects>();
-		Set(common, "weapons", Named<DamageType>(Obj("Weapons", root.transform).transform, false));
+		List<GameObject> weapons = Named<DamageType>(Obj("Weapons", root.transform).transform, false);
+		Set(common, "weapons", weapons);
+		// The laser's beam: a trigger reaching 20 ahead of the car.
+		GameObject laser = weapons.Find(w => w.name == "Laser");
+		laser.AddComponent<LaserCollision>();
+		BoxCollider beam = Solid(laser, new Vector3(1f, 1f, 20f));
+		beam.center = new Vector3(0f, 0f, 10f);
+		beam.isTrigger = true;
 		Set(common, "sideWeapons", Named<SideWeaponType>(Obj("SideWeapons", root.transform).transform, false));
 		common.smokeEffects = new[] { Particles("Smoke", root.transform) };
 		common.fireEffects = new[] { Particles("Fire", root.transform) };
@@ -69,10 +76,12 @@ public static partial class Host
 		}).ToList();
 	}
 
-	/// <summary>A blank mesh with its own material.</summary>
-	static Renderer Mesh(string name, Transform parent)
+	static Renderer Mesh(string name, Transform parent) { return Paint(Obj(name, parent)); }
+
+	/// <summary>A blank mesh renderer with a material.</summary>
+	static Renderer Paint(GameObject go)
 	{
-		Renderer r = Obj(name, parent, typeof(MeshRenderer)).GetComponent<Renderer>();
+		Renderer r = go.AddComponent<MeshRenderer>();
 		r.sharedMaterial = new Material(Shader.Find("Mobile/Diffuse"));
 		return r;
 	}
