@@ -123,9 +123,9 @@ public class CityManager : MonoBehaviour
 			}
 		}
 
-		// The int overload of Random.Range excludes the max, so this never picks the last block.
-		// With one block the range is (0, 0), which returns 0.
-		int index = Random.Range(0, blockList.Count - 1);
+		// The int overload of Random.Range excludes the max, so the max is the count: any block,
+		// the last one included, may be picked.
+		int index = Random.Range(0, blockList.Count);
 		CityBlock block = blockList[index];
 
 		return block;
@@ -198,10 +198,10 @@ public class CityManager : MonoBehaviour
 		newCenter /= blockList.Count;
 
 		Vector3 newNewCenter;
-		newNewCenter.x = (posMaxX - maxX) * 0.5f;
+		// The centre is halfway between the smallest and the largest position on each axis.
+		newNewCenter.x = (posMaxX + maxX) * 0.5f;
 		newNewCenter.y = -1;
-		// posMaxZ - maxZ is zero or negative, so the center z lands at or below 0.
-		newNewCenter.z = (posMaxZ - maxZ) * 0.5f;
+		newNewCenter.z = (posMaxZ + maxZ) * 0.5f;
 		aStar.astarData.gridGraph.center = newNewCenter;
 
 		posMaxX -= maxX;
@@ -259,6 +259,12 @@ public class CityManager : MonoBehaviour
 
 			foreach (KeyValuePair<ExitDirection, int> pair in oldBlock.exitDirections) 
 			{
+				// Stops once the length is reached, so a block with several exits does not overshoot it.
+				if(totalGeneratedBlocks >= _cityLength)
+				{
+					break;
+				}
+
 				//Get the position of where we'll generate the next block depending on the exit
 				Vector3 position =  GetPathPosition(oldBlock.blockSize, oldBlock.transform.localPosition, pair.Key);
 
