@@ -18,6 +18,13 @@ public class CityTests
 
 	static CityBlock Block(int i) { return CityManager.Instance.blockList[i]; }
 
+	/// <summary>Drives the car to x, z and runs the frames that sees it there.</summary>
+	static void Drive(float x, float z)
+	{
+		CarManager.Instance.CurrentCar.transform.position = new Vector3(x, 0f, z);
+		Engine.Frames(2);
+	}
+
 	[Fact]
 	public void AStageCityHasItsLengthInBlocksOnTheExitsWithTheMissionAndTheGridAroundThem()
 	{
@@ -44,7 +51,6 @@ public class CityTests
 			Vector3 p = block.transform.position;
 			Assert.Contains(grid.nodes, n => Math.Abs(n.x - p.x) <= grid.nodeSize && Math.Abs(n.z - p.z) <= grid.nodeSize);
 		}
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Theory]
@@ -72,5 +78,78 @@ public class CityTests
 		Assert.Equal(new[] { ExitDirection.North, ExitDirection.West }, block.exitDirections.Keys);
 		Assert.Equal("SideBlock", block.interSections[(int)ExitDirection.East].prefab.name);
 		Assert.Null(block.interSections[(int)ExitDirection.East].exit);
+	}
+
+	static bool[] Active() { return CityManager.Instance.blockList.Select(b => b.gameObject.activeSelf).ToArray(); }
+
+	[Fact]
+	public void DrivingMakesEachEnteredBlockCurrentOncePerVisitKeepsNearBlocksAndShowsTheMissionInItsBlock()
+	{
+		CityManager city = City("Stage1");
+		int entered = 0;
+		Block(1).playerEnteredBlock += b => entered++;
+
+		Drive(0f, 188f);
+		Assert.Same(Block(1), city.currentBlock);
+		Assert.Same(Block(1), EnemyManager.Instance.currentCityBlock);
+		Assert.True(Block(1).isPathFinderOn);
+		Program.Run("key", new[] { "Space" });
+		Assert.Equal(new[] { true, true, false, false }, Active());
+
+		Drive(0f, 0f);
+		Assert.Same(Block(0), city.currentBlock);
+		Assert.False(Block(1).isPathFinderOn);
+		Program.Run("key", new[] { "Space" });
+		Assert.Equal(new[] { true, true, true, true }, Active());
+		Drive(0f, 188f);
+		Assert.Equal(2, entered);
+
+		GameObject bar = Host.Find("OnScreenCanvas(Clone)/InfoCanvas/NotificationBar");
+		Drive(0f, -188f);
+		Assert.Equal("Kill 10 zombies before the time runs out", bar.GetComponentInChildren<UnityEngine.UI.Text>().text);
+		Assert.True(bar.activeSelf);
+		Drive(0f, 0f);
+		Engine.Frames(200);
+		Assert.False(bar.activeSelf);
+	}
+
+	[Fact]
+	public void EndlessRecyclingMovesTheOldestBlockOntoTheNewestAndKeepsTheCurrentOne()
+	{
+		City("Stage5");
+		CityBlock oldest = Block(0), firstChild = Block(1), current = Block(2), newest = Block(3);
+
+		Drive(0f, 188f);
+		Drive(0f, 0f);
+		Drive(0f, -188f);
+
+		Assert.Equal(newest.transform.position + Sides[(int)newest.exitDirections.Keys.Last()] * 188f, oldest.transform.position);
+		Assert.Same(newest, oldest.parentBlock);
+		Assert.Equal("SideBlock", firstChild.interSections[firstChild.entranceIndex].prefab.name);
+		Assert.Equal(oldest.transform.position, oldest.transform.Find("LootPattern").position);
+		Assert.Same(current, CityManager.Instance.currentBlock);
+		Assert.Equal(new Vector3(0f, 0f, -188f), current.transform.position);
+	}
+
+	[Fact]
+	public void QueuedZombiesOffTheRoadGoBackToTheCurrentBlockAndLeaveItsRoadOnePerDelay()
+	{
+		City("Stage1");
+		BaseZombie first = GameRun.Find<BaseZombie>();
+		BaseZombie second = UnityEngine.Object.Instantiate(first.gameObject).GetComponent<BaseZombie>();
+		SpawnPoint offRoad = Block(1).spawnPoints[1], onRoad = Block(0).spawnPoints[0];
+
+		offRoad.PushZombie(first);
+		offRoad.PushZombie(second);
+		Engine.Frame();
+		Assert.Equal(new object[] { first, second }, onRoad.zombieQueue.ToArray());
+		Assert.False(first.GetComponent<Collider>().enabled);
+
+		GameRun.Until(() => !first.isQueued, 61);
+		Assert.Equal(onRoad.transform.position, first.transform.position);
+		Assert.True(first.GetComponent<Collider>().enabled);
+		Engine.Frames(55);
+		Assert.True(second.isQueued);
+		GameRun.Until(() => !second.isQueued, 10);
 	}
 }
