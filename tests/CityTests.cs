@@ -1,0 +1,155 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class CityTests
+{
+	static readonly Vector3[] Sides = { Vector3.forward, Vector3.back, Vector3.right, Vector3.left };
+
+	/// <summary>Enters the stage and lets the city finish.</summary>
+	static CityManager City(string stage)
+	{
+		GameTests.EnterStage(stage);
+		Engine.Frames(300);
+		return CityManager.Instance;
+	}
+
+	static CityBlock Block(int i) { return CityManager.Instance.blockList[i]; }
+
+	/// <summary>Drives the car to x, z and runs the frames that sees it there.</summary>
+	static void Drive(float x, float z)
+	{
+		CarManager.Instance.CurrentCar.transform.position = new Vector3(x, 0f, z);
+		Engine.Frames(2);
+	}
+
+	[Fact]
+	public void AStageCityHasItsLengthInBlocksOnTheExitsWithTheMissionAndTheGridAroundThem()
+	{
+		CityManager city = City("Stage4");
+
+		Assert.Equal(7, city.blockList.Count);
+		Assert.Equal(7, city.blockList.Select(b => b.transform.position).Distinct().Count());
+		foreach (CityBlock child in city.blockList.Skip(1))
+		{
+			CityBlock parent = child.parentBlock;
+			Assert.Contains(parent.exitDirections.Keys, d => parent.transform.position + Sides[(int)d] * 188f == child.transform.position);
+			Assert.Equal((int)child.entranceDirection, child.entranceIndex);
+		}
+		Assert.Empty(Block(6).exitDirections);
+
+		BaseMission mission = Block(5).blockMission;
+		Assert.Equal("M4", mission.missionData.ID);
+		Assert.Same(Block(5), city.mainMissionBlock);
+		Assert.Equal(mission.transform.position, MissionNavigator.Instance.target);
+
+		GridGraph grid = city.aStar.astarData.gridGraph;
+		foreach (CityBlock block in city.blockList)
+		{
+			Vector3 p = block.transform.position;
+			Assert.Contains(grid.nodes, n => Math.Abs(n.x - p.x) <= grid.nodeSize && Math.Abs(n.z - p.z) <= grid.nodeSize);
+		}
+	}
+
+	[Theory]
+	[InlineData(ExitDirection.North, 0f, 98f)]
+	[InlineData(ExitDirection.South, 0f, -98f)]
+	[InlineData(ExitDirection.East, 188f, 0f)]
+	[InlineData(ExitDirection.West, -98f, 0f)]
+	public void APathPositionLiesOneBlockLessTheOffsetTowardsTheExitWestByTheDepth(ExitDirection direction, float x, float z)
+	{
+		GameRun.Start("Game");
+		MethodInfo path = typeof(CityManager).GetMethod("GetPathPosition", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.Equal(new Vector3(x, 0f, z), path.Invoke(GameRun.Find<CityManager>(), new object[] { new Vector3(190f, 0f, 100f), Vector3.zero, direction }));
+	}
+
+	[Fact]
+	public void ASideAlreadyTakenStaysClosed()
+	{
+		City("Stage1");
+		CityBlock block = Block(1);
+		GameObject.Find("Obstacle").transform.position = block.transform.position + Vector3.right * 188f;
+
+		BlockFactory.Instance.OpenExitPaths(block);
+		Engine.Frame();
+
+		Assert.Equal(new[] { ExitDirection.North, ExitDirection.West }, block.exitDirections.Keys);
+		Assert.Equal("SideBlock", block.interSections[(int)ExitDirection.East].prefab.name);
+		Assert.Null(block.interSections[(int)ExitDirection.East].exit);
+	}
+
+	static bool[] Active() { return CityManager.Instance.blockList.Select(b => b.gameObject.activeSelf).ToArray(); }
+
+	[Fact]
+	public void DrivingMakesEachEnteredBlockCurrentOncePerVisitKeepsNearBlocksAndShowsTheMissionInItsBlock()
+	{
+		CityManager city = City("Stage1");
+		int entered = 0;
+		Block(1).playerEnteredBlock += b => entered++;
+
+		Drive(0f, 188f);
+		Assert.Same(Block(1), city.currentBlock);
+		Assert.Same(Block(1), EnemyManager.Instance.currentCityBlock);
+		Assert.True(Block(1).isPathFinderOn);
+		Program.Run("key", new[] { "Space" });
+		Assert.Equal(new[] { true, true, false, false }, Active());
+
+		Drive(0f, 0f);
+		Assert.Same(Block(0), city.currentBlock);
+		Assert.False(Block(1).isPathFinderOn);
+		Program.Run("key", new[] { "Space" });
+		Assert.Equal(new[] { true, true, true, true }, Active());
+		Drive(0f, 188f);
+		Assert.Equal(2, entered);
+
+		GameObject bar = Host.Find("OnScreenCanvas(Clone)/InfoCanvas/NotificationBar");
+		Drive(0f, -188f);
+		Assert.Equal("Kill 10 zombies before the time runs out", bar.GetComponentInChildren<UnityEngine.UI.Text>().text);
+		Assert.True(bar.activeSelf);
+		Drive(0f, 0f);
+		Engine.Frames(200);
+		Assert.False(bar.activeSelf);
+	}
+
+	[Fact]
+	public void EndlessRecyclingMovesTheOldestBlockOntoTheNewestAndKeepsTheCurrentOne()
+	{
+		City("Stage5");
+		CityBlock oldest = Block(0), firstChild = Block(1), current = Block(2), newest = Block(3);
+
+		Drive(0f, 188f);
+		Drive(0f, 0f);
+		Drive(0f, -188f);
+
+		Assert.Equal(newest.transform.position + Sides[(int)newest.exitDirections.Keys.Last()] * 188f, oldest.transform.position);
+		Assert.Same(newest, oldest.parentBlock);
+		Assert.Equal("SideBlock", firstChild.interSections[firstChild.entranceIndex].prefab.name);
+		Assert.Equal(oldest.transform.position, oldest.transform.Find("LootPattern").position);
+		Assert.Same(current, CityManager.Instance.currentBlock);
+		Assert.Equal(new Vector3(0f, 0f, -188f), current.transform.position);
+	}
+
+	[Fact]
+	public void QueuedZombiesOffTheRoadGoBackToTheCurrentBlockAndLeaveItsRoadOnePerDelay()
+	{
+		City("Stage1");
+		BaseZombie first = GameRun.Find<BaseZombie>();
+		BaseZombie second = UnityEngine.Object.Instantiate(first.gameObject).GetComponent<BaseZombie>();
+		SpawnPoint offRoad = Block(1).spawnPoints[1], onRoad = Block(0).spawnPoints[0];
+
+		offRoad.PushZombie(first);
+		offRoad.PushZombie(second);
+		Engine.Frame();
+		Assert.Equal(new object[] { first, second }, onRoad.zombieQueue.ToArray());
+		Assert.False(first.GetComponent<Collider>().enabled);
+
+		GameRun.Until(() => !first.isQueued, 61);
+		Assert.Equal(onRoad.transform.position, first.transform.position);
+		Assert.True(first.GetComponent<Collider>().enabled);
+		Engine.Frames(55);
+		Assert.True(second.isQueued);
+		GameRun.Until(() => !second.isQueued, 10);
+	}
+}
