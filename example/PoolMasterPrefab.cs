@@ -31,6 +31,7 @@ public static partial class Host
 		Set(city, "centerBlockPrefabs", new[] { CenterBlockPrefab() });
 		Set(city, "sideBlockPrefabs", new[] { SideBlockPrefab() });
 		Set(city, "exitPrefabs", new[] { ExitPrefab() });
+		city.blockLimits = new[] { 10, 20, 40 };
 		return root;
 	}
 

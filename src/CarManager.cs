@@ -319,7 +319,7 @@ public class CarManager : MonoBehaviour
     {
         // CarName must match a prefab name under CARS_PATH.
         GameObject car = (GameObject)Resources.Load(CARS_PATH + carData.CarName);
-        // Mended: the int max is exclusive, so Length (not Length - 1) lets the last start point be picked.
+        // The int max is exclusive, so every start point can be picked.
         Transform newStart = startPoints[Random.Range(0, startPoints.Length)];
         RCCCarControllerV2 rcc = null;
 

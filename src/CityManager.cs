@@ -123,8 +123,7 @@ public class CityManager : MonoBehaviour
 			}
 		}
 
-		// The int overload of Random.Range excludes the max, so the max is the count: any block,
-		// the last one included, may be picked.
+		// The int overload of Random.Range excludes the max, so any block may be picked.
 		int index = Random.Range(0, blockList.Count);
 		CityBlock block = blockList[index];
 

@@ -26,7 +26,7 @@ public class BootTests
 			Assert.All(container.Cast<Transform>(), t => Assert.False(t.gameObject.activeSelf));
 		}
 		Transform city = Host.Find("PoolMaster(Clone)/CityObjectsPool").transform;
-		Assert.Equal(new[] { 10, 10, 20 }, new[] { "CenterBlock", "SideBlock", "Exit" }.Select(n => city.Find(n).childCount));
+		Assert.Equal(new[] { 10, 20, 40 }, new[] { "CenterBlock", "SideBlock", "Exit" }.Select(n => city.Find(n).childCount));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -11,12 +11,11 @@ public class GameTests
 	{
 		GameRun.Start("Loader");
 		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
+		Engine.Frame();
 		StageData stage = CSVParser.ParseCSVFile<StageDatasManager>("Data/CSV/StageData", "StageList").GetStageByName(name);
 		StageDataHolder.Instance.SetDatas(stage,
 			CSVParser.ParseCSVFile<MissionDatasManager>("Data/CSV/MissionsData", "MissionDatas").GetAllMissionsByStage(stage.MissionList),
 			CSVParser.ParseCSVFile<ZombiesDataManager>("Data/CSV/ZombiesData", "ZombieList").GetAllZombiesByStage(stage.ZombieList));
-		// As the map's RecordStages does; the menu's profile saves it as the scene goes.
-		PlayerPrefsManager.Instance.PlayerData.StageProgress.Progress[name] = new StageProgressData { Name = name };
 		LoadingScreen.Instance.Show("Game");
 		GameRun.Until(() => CarManager.Instance != null && CarManager.Instance.carRenderer != null);
 		return CarManager.Instance;

@@ -156,7 +156,7 @@ public class MenuTests
 		Assert.Equal(open, Enumerable.Range(1, 4).Select(i => Host.Find("StageMap/StageArea/Stage" + i).GetComponent<Button>().interactable));
 		Assert.Equal(marker, Host.Find("StageMap/StageArea/Player").transform.position.x);
 		// One progress entry per stage; saved ones are kept.
-		Assert.Equal(new[] { "Stage1", "Stage2", "Stage3", "Stage4" }, progress.Keys);
+		Assert.Equal(StageSelectManager.Instance.StageDataManager.StageList.Select(s => s.Name), progress.Keys);
 		Assert.Equal(completed == 2, progress["Stage2"].IsCompleted);
 	}
 
