@@ -22,6 +22,13 @@ public static partial class Host
 		Obj("WorldUI", null, typeof(WorldUI));
 		Obj("EnemyManager", null, typeof(EnemyManager));
 		BuildCityObjects();
+		Rain rain = Obj("Rain").AddComponent<Rain>();
+		rain.lighter = (MeshRenderer)Mesh("Lightning", rain.transform);
+		rain.wind = Particles("Wind", rain.transform);
+		rain.rainSheet = Particles("RainSheet", rain.transform);
+		rain.onDurationMin = rain.onDurationMax = 0.1f;
+		rain.offDurationMin = 2f;
+		rain.offDurationMax = 5f;
 
 		// What the car meets near its start.
 		Piece("Zombie", new Vector3(-12f, 0f, 12f), "Enemy", "Enemy", typeof(BaseZombie), typeof(Rigidbody));

@@ -14,6 +14,7 @@ public static partial class Host
 		Obj("EventSystem", null, typeof(EventSystem));
 		Obj("StageDataHolder", null, typeof(StageDataHolder));
 		BuildLoadingScreen();
+		UI("ZombieHead", null, typeof(Animator), typeof(HeadForceAnimator));
 		CameraHolder holder = Obj("MainMenu", null, typeof(MainMenuController), typeof(RewardManager)).AddComponent<CameraHolder>();
 		Set(holder, "garageSetup", BuildGarage());
 		Set(holder, "stageMapSetup", BuildStageMap());

@@ -84,6 +84,8 @@ public static class Program
 	{
 		if (!t.gameObject.activeInHierarchy) return;
 		sb.Append(' ', depth * 2).Append(t.name).Append(' ').Append(t.position.ToString());
+		if (t.rotation != Quaternion.identity) sb.Append(" rot=").Append(t.eulerAngles.ToString());
+		if (t.localScale != Vector3.one) sb.Append(" scale=").Append(t.localScale.ToString());
 		Text text = t.GetComponent<Text>();
 		if (text != null && text.enabled) sb.Append(" \"").Append(text.text).Append('"');
 		TextMesh mesh = t.GetComponent<TextMesh>();

@@ -20,7 +20,9 @@ public static partial class Host
 		car.tag = "Vehicle";
 		Solid(car, new Vector3(2f, 1.5f, 4f));
 		CarWeapon weapons = Obj("Weapons", car.transform).AddComponent<CarWeapon>();
-		Set(weapons, "weapons", Named<DamageType>(weapons.transform, true));
+		List<GameObject> main = Named<DamageType>(weapons.transform, true);
+		main.Find(w => w.name == "Flamethrower").AddComponent<FlameThrowerRotator>().direction = Vector3.up;
+		Set(weapons, "weapons", main);
 		Set(weapons, "sideWeapons", Named<SideWeaponType>(weapons.transform, true));
 		Set(weapons, "wheelWeapons", Named<WheelWeaponType>(weapons.transform, false));
 		CarCustoms customs = car.AddComponent<CarCustoms>();

@@ -64,4 +64,35 @@ public class EffectsTests
 		Engine.Frames(10);
 		Assert.Equal(270f, rotator.transform.localEulerAngles.y, 3);
 	}
+
+	[Fact]
+	public void TheMissionNavigatorPointsItsArrowFromAfarAndGrowsTheGoalCircleWithinThirtyUnits()
+	{
+		GameTests.EnterStage();
+		Engine.Frames(300);
+		MissionNavigator navigator = MissionNavigator.Instance;
+		Transform car = CarManager.Instance.CurrentCar.transform;
+		Transform arrow = navigator.transform.Find("Arrow"), circle = navigator.transform.Find("Circle");
+
+		car.position = navigator.target + new Vector3(0f, 0f, 40f);
+		Engine.Frames(2);
+		Assert.True(arrow.gameObject.activeSelf);
+		Assert.Equal(180f, navigator.transform.eulerAngles.y, 1);
+		GameRun.Near(Vector3.one * 3f, circle.localScale);
+		car.position = navigator.target + new Vector3(29f, 0f, 0f);
+		Engine.Frames(2);
+		Assert.False(arrow.gameObject.activeSelf);
+		Assert.True(circle.localScale.x > 3f);
+	}
+
+	[Fact]
+	public void TheCameraPivotBacksOffAndTheViewWidensWithSpeed()
+	{
+		GameTests.EnterStage();
+		CarManager.Instance.CurrentCar.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 10f);
+		Engine.Frames(300);
+
+		Assert.Equal(9f, VehicleCommonObjects.Instance.CameraPivot.transform.localPosition.z, 2);
+		Assert.Equal(65f, Camera.main.fieldOfView, 1);
+	}
 }
