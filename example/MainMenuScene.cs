@@ -110,7 +110,7 @@ public static partial class Host
 	static GameObject BuildStageMap()
 	{
 		GameObject map = UI("StageMap", null);
-		Set(map.AddComponent<StageSelectManager>(), "stageCount", 4);
+		Set(map.AddComponent<StageSelectManager>(), "stageCount", 5);
 		GameObject areaObject = UI("StageArea", map.transform);
 		StageArea area = areaObject.AddComponent<StageArea>();
 		Set(area, "buttonsParent", areaObject.transform);

@@ -90,6 +90,8 @@ public static class Program
 		if (text != null && text.enabled) sb.Append(" \"").Append(text.text).Append('"');
 		TextMesh mesh = t.GetComponent<TextMesh>();
 		if (mesh != null) sb.Append(" \"").Append(mesh.text).Append('"');
+		BaseZombie zombie = t.GetComponent<BaseZombie>();
+		if (zombie != null) sb.Append(' ').Append(zombie.AI.lifeState);
 		CanvasGroup group = t.GetComponent<CanvasGroup>();
 		if (group != null) sb.Append(" alpha=").Append(group.alpha.ToString("0.##", CultureInfo.InvariantCulture));
 		Image image = t.GetComponent<Image>();
