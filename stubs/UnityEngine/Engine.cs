@@ -23,7 +23,6 @@ namespace UnityEngine
 		static (string name, AsyncOperation op)? pendingLoad;
 		static int buildDepth;
 		static int assetDepth;
-		static int order;
 
 		/// <summary>Exceptions thrown by scripts: logged and kept, as Unity logs them and goes on.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
@@ -82,7 +81,6 @@ namespace UnityEngine
 		internal static void Register(GameObject go)
 		{
 			if (go.isAsset) return;
-			go.sceneOrder = order++;
 			sceneObjects.Add(go);
 			if (buildDepth > 0) pendingRoots.Add(go);
 			else go.activeState = true;
@@ -137,8 +135,6 @@ namespace UnityEngine
 			messages[(type, name)] = m;
 			return m;
 		}
-
-		internal static bool HasMessage(Object target, string name) { return FindMessage(target.GetType(), name) != null; }
 
 		/// <summary>Calls a message by name if the script has it; an IEnumerator result runs as a coroutine.</summary>
 		public static void Send(Behaviour b, string name, params object[] args)

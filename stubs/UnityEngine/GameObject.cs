@@ -14,7 +14,6 @@ namespace UnityEngine
 		// A prefab built by the host: never in the scene, never sent messages.
 		internal bool isAsset;
 		internal bool persistent;
-		internal int sceneOrder;
 		Transform transformComponent;
 
 		public string tag { get; set; } = "Untagged";
@@ -95,7 +94,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 

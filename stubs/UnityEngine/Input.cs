@@ -17,13 +17,11 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
@@ -36,13 +34,11 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key)
 		{
-			held.Add(key);
 			down.Add(key);
 		}
 
 		public static void ReleaseKey(KeyCode key)
 		{
-			held.Remove(key);
 			up.Add(key);
 		}
 
@@ -61,7 +57,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame();
-			held.Clear();
 			axes.Clear();
 			mousePosition = Vector3.zero;
 		}

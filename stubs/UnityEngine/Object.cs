@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return instanceId; }
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 

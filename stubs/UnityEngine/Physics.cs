@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse }
 
 	public struct Ray
 	{
@@ -65,19 +65,9 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
-		public float mass { get; set; } = 1f;
-		public bool isKinematic { get; set; }
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			switch (mode)
-			{
-				case ForceMode.Impulse: velocity += force / mass; break;
-				case ForceMode.VelocityChange: velocity += force; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				default: velocity += force * Time.fixedDeltaTime / mass; break;
-			}
-		}
+		/// <summary>An impulse on a body of unit mass.</summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
 	}
 
 	public abstract class Collider : Component
@@ -167,8 +157,6 @@ namespace UnityEngine
 
 		internal override float DistanceTo(Vector3 p) { return Math.Max(0f, (transform.TransformPoint(center) - p).magnitude - WorldRadius); }
 	}
-
-	public class MeshCollider : BoxCollider { }
 
 	public static class Physics
 	{

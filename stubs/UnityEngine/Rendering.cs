@@ -184,7 +184,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public float volume { get; set; } = 1f;
 		[NonSerialized] bool playing;
 
 		public bool isPlaying { get { return playing && clip != null && isActiveAndEnabled; } }
