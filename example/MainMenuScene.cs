@@ -16,8 +16,12 @@ public static partial class Host
 		BuildLoadingScreen();
 		UI("ZombieHead", null, typeof(Animator), typeof(HeadForceAnimator));
 		CameraHolder holder = Obj("MainMenu", null, typeof(MainMenuController), typeof(RewardManager)).AddComponent<CameraHolder>();
-		Set(holder, "garageSetup", BuildGarage());
-		Set(holder, "stageMapSetup", BuildStageMap());
+		GameObject garage = BuildGarage(), map = BuildStageMap();
+		Set(holder, "garageSetup", garage);
+		Set(holder, "stageMapSetup", map);
+		// The menu opens on the garage; its map button shows the stage map.
+		UI("MapButton", garage.transform, typeof(Button)).GetComponent<Button>().onClick.AddListener(() => holder.SwitchSetup(false));
+		map.SetActive(false);
 	}
 
 	/// <summary>The persistent loading screen of the way into a stage.</summary>
@@ -52,9 +56,9 @@ public static partial class Host
 			GameObject carObject = Obj(car, avatar.carHolder);
 			MainMenuCar menuCar = carObject.AddComponent<MainMenuCar>();
 			menuCar.meshRen = Lockable(carObject);
-			menuCar.mainWeaponParent = Weapons("CarWeapons", carObject.transform, weapons);
-			menuCar.sideWeaponParent = Weapons("SideWeapons", carObject.transform, sides);
-			Weapons("WheelWeapons", carObject.transform, wheels);
+			// Plain mounts: CarAvatar moves the picked weapons onto them.
+			menuCar.mainWeaponParent = Obj("CarWeapons", carObject.transform).transform;
+			menuCar.sideWeaponParent = Obj("SideWeapons", carObject.transform).transform;
 		}
 		avatar.mainWeaponHolder = Weapons("MainWeaponHolder", avatar.transform, weapons);
 		avatar.subWeaponHolder = Weapons("SubWeaponHolder", avatar.transform, sides);

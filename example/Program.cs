@@ -1,5 +1,5 @@
 // The host: registers the game's prefabs and scenes, loads scene Loader, then reads one command a
-// line from standard input (frames, click, key, touch, move, seed, show, quit).
+// line from standard input (frames, click, key, touch, drag, move, seed, show, quit).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -46,6 +46,8 @@ public static class Program
 			case "touch":
 				Host.Touch(F(args[0]), F(args[1]), F(args[2]), F(args[3]));
 				return string.Empty;
+			case "drag":
+				return Host.Drag(args[0], F(args[1]));
 			case "move":
 				GameObject moved = Host.Find(args[0]);
 				if (moved == null) return "no object " + args[0] + "\n";

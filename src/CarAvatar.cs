@@ -59,11 +59,14 @@ public class CarAvatar : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves the child named name to the mount with zero offset and hides the other children.
-	/// Reparenting shrinks parent, so the index steps back after a move. Returns the last child
-	/// visited, not the match.
+	/// Returns what the mount held to parent, then moves the child named name to the mount with
+	/// zero offset and hides the other children. Reparenting shrinks parent, so the index steps
+	/// back after a move. Returns the last child visited, not the match.
 	/// </summary>
 	private Transform SetChildren(Transform parent, Transform target, string name) {
+		while(target.childCount > 0) {
+			target.GetChild(0).SetParent(parent);
+		}
 		Transform child = null;
 		for(int i = 0; i < parent.childCount; i++) {
 			child = parent.GetChild(i);

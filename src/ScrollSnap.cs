@@ -143,9 +143,32 @@ public class ScrollSnap : MonoBehaviour
 		dragging = true;
 	}
 	
+	/// <summary>
+	/// The item the scroll settles on becomes the saved weapon of this key, when unlocked.
+	/// </summary>
 	public void EndDrag()
 	{
 		dragging = false;
+		string weaponName = buttons[minButtonNumber].name;
+		Lock scrollLock = GetComponent<Lock>();
+		if(scrollLock != null && !LockManager.IsUnlocked(weaponName, scrollLock.type))
+		{
+			return;
+		}
+		CarData carData = PlayerPrefsManager.Instance.PlayerData.CarData;
+		switch (weaponPlayerPrefsKey) {
+		case "CarWeapon":
+			carData.CurrentPrimaryWeapon = weaponName;
+			break;
+		case "SideWeapon":
+			carData.CurrentSideWeapon = weaponName;
+			break;
+		case "WheelWeapon":
+			carData.CurrentWheel = weaponName;
+			break;
+		}
+		PlayerPrefsManager.Instance.SavePlayerData();
+		CarAvatar.instance.SelectAvatar();
 	}
 	#endregion
 	

@@ -11,7 +11,8 @@ public class GameTests
 	{
 		GameRun.Start("Loader");
 		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
-		Engine.Frame();
+		Host.Click("Garage/MapButton");
+		Engine.Frames(2);
 		StageData stage = CSVParser.ParseCSVFile<StageDatasManager>("Data/CSV/StageData", "StageList").GetStageByName(name);
 		StageDataHolder.Instance.SetDatas(stage,
 			CSVParser.ParseCSVFile<MissionDatasManager>("Data/CSV/MissionsData", "MissionDatas").GetAllMissionsByStage(stage.MissionList),

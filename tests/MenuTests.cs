@@ -48,6 +48,26 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AnUnlockedWeaponPickedOnTheScrollIsSavedAndAloneOnTheCar()
+	{
+		Boot();
+		PlayerPrefsManager.Instance.PlayerData.UnlockablesData.Weapons.UnlockedWeaponsList.Add("Laser");
+		CarAvatar avatar = CarAvatar.instance;
+		Transform mount = avatar.target.mainWeaponParent, laser = avatar.mainWeaponHolder.Find("Laser");
+
+		Host.Drag("Garage/CarWeaponScroll", 200);
+		Assert.Equal(new[] { laser }, mount.Cast<Transform>());
+		Assert.Contains("\"CurrentPrimaryWeapon\":\"Laser\"", PlayerPrefs.GetString("ZombieCityData"));
+		Host.Drag("Garage/CarWeaponScroll", -100); // TeslaCoil, locked
+		Assert.Equal(new[] { laser }, mount.Cast<Transform>());
+		Assert.Equal("Laser", PlayerPrefsManager.Instance.PlayerData.CarData.CurrentPrimaryWeapon);
+		Host.Drag("Garage/CarWeaponScroll", -100);
+		Assert.Equal(new[] { "Gatling" }, mount.Cast<Transform>().Select(t => t.name));
+		Assert.Equal(avatar.mainWeaponHolder, laser.parent);
+		Assert.False(laser.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void ScrollSnapCentresOnTheCurrentWeaponThenSnapsToTheNearest()
 	{
 		Menu().CarData.CurrentPrimaryWeapon = "Laser";
@@ -124,9 +144,25 @@ public class MenuTests
 	// ---- stage map ----
 
 	[Fact]
+	public void TheMenuOpensOnTheGarageWhoseButtonShowsTheMapAndBackReturns()
+	{
+		Boot();
+		GameObject garage = Host.Find("Garage"), map = Host.Find("StageMap");
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.Equal(new[] { true, false }, new[] { garage.activeSelf, map.activeSelf });
+			Host.Click("Garage/MapButton");
+			Assert.Equal(new[] { false, true }, new[] { garage.activeSelf, map.activeSelf });
+			Host.Click("OnScreenCanvas(Clone)/NavigationBar/BackButton");
+		}
+	}
+
+	[Fact]
 	public void StagePopupPlaysTheStageInTheGameScene()
 	{
 		Boot();
+		Host.Click("Garage/MapButton");
+		Engine.Frames(2);
 		Host.Click("StageMap/StageArea/Stage1");
 		Engine.Frames(30);
 		Assert.Equal("Kill 10 zombies before the time runs out", Text("StageMap/StageSelectPopup/Panel/Missions"));
@@ -151,6 +187,7 @@ public class MenuTests
 	{
 		Dictionary<string, StageProgressData> progress = Menu().StageProgress.Progress;
 		for (int i = 1; i <= completed; i++) progress.Add("Stage" + i, new StageProgressData { Name = "Stage" + i, IsCompleted = true });
+		Host.Click("Garage/MapButton");
 		Engine.Frame();
 
 		Assert.Equal(open, Enumerable.Range(1, 4).Select(i => Host.Find("StageMap/StageArea/Stage" + i).GetComponent<Button>().interactable));
@@ -166,6 +203,7 @@ public class MenuTests
 	public void PopupGetsTheStagesOwnMissionsAndZombiesInTableOrder(string zombieIds, string zombies)
 	{
 		Menu();
+		Host.Click("Garage/MapButton");
 		Engine.Frame();
 		StageSelectManager.Instance.StageDataManager.GetStageByName("Stage2").ZombieList = zombieIds.Split('/').ToList();
 		StageSelectManager.Instance.OnClickStage("Stage2");
