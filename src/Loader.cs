@@ -17,6 +17,8 @@ public class Loader : MonoBehaviour
 
 	void Start()
 	{
+		// Made now, not first used mid-switch, where warming the overlay would drop its curtain.
+		OnScreenManager.instance.InitializeCanvas();
 		StartCoroutine(Load());
 	}
 

@@ -19,8 +19,12 @@ public class RewardPanel : MonoBehaviour
 
 	private int price;
 
+	/// <summary>
+	/// The preload loads the gift music at once (its sounds over the next frames), so it plays.
+	/// </summary>
 	public void PlayBGM()
 	{
+		RewardManager.Instance.PreloadAudio();
 		RewardManager.Instance.PlayBGM();
 	}
 

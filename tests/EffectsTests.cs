@@ -51,18 +51,17 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void TheFlameThrowerTurnsWithTheAxisUpToNinetyDegrees()
+	public void ADragTurnsTheFlameThrowerUpToNinetyDegrees()
 	{
-		GameRun.Start("MainMenu");
-		FlameThrowerRotator rotator = new GameObject("Flame").AddComponent<FlameThrowerRotator>();
-		rotator.direction = Vector3.up;
+		CarManager manager = GameTests.EnterStage();
+		PlayerPrefsManager.Instance.PlayerData.CarData.CurrentPrimaryWeapon = "Flamethrower";
+		manager.InitializeCar();
+		Transform flame = manager.CurrentCar.transform.Find("Weapons/Flamethrower");
 
-		Input.SetAxis("Mouse X", 0.3f);
-		Engine.Frame();
-		Assert.Equal(2f, rotator.transform.localEulerAngles.y, 3);
-		Input.SetAxis("Mouse X", -50f);
-		Engine.Frames(10);
-		Assert.Equal(270f, rotator.transform.localEulerAngles.y, 3);
+		Host.Touch(640, 360, 30, 0);
+		Assert.Equal(20f, flame.localEulerAngles.y, 3);
+		Host.Touch(640, 360, -600, 0);
+		Assert.Equal(270f, flame.localEulerAngles.y, 3);
 	}
 
 	[Fact]

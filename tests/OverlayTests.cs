@@ -27,6 +27,18 @@ public class OverlayTests
 	}
 
 	[Fact]
+	public void TheCurtainHoldsFromBootToTheMenuUntilTheSwitchFadesIt()
+	{
+		GameRun.Start("Loader");
+		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
+		OnScreenCanvas overlay = TransitionManager.instance.canvas;
+		CanvasGroup curtain = overlay.loading.GetComponent<CanvasGroup>();
+
+		for (; overlay.blocker.gameObject.activeSelf; Engine.Frame()) Assert.Equal(1f, curtain.alpha);
+		GameRun.Until(() => curtain.alpha == 0f);
+	}
+
+	[Fact]
 	public void TheTipSwitchShowsEveryTipOfTheTableInTheInfoBox()
 	{
 		GameRun.Start("MainMenu");
@@ -100,6 +112,22 @@ public class OverlayTests
 		OnScreenManager.instance.SetCoin(100);
 		Assert.True(gift.interactable && pulse.GetBool("isShown"));
 		Assert.Equal(Color.red, bg.color);
+	}
+
+	[Fact]
+	public void TheGiftPlaysItsMusicAndBackBringsTheMenuMusicBack()
+	{
+		GameRun.Start("Loader");
+		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
+		Engine.Frames(60);
+		AudioSource menu = static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/mainmenu");
+
+		Host.Click("OnScreenCanvas(Clone)/NavigationBar/GiftButton");
+		AudioSource gift = static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/rewards_bgm");
+		Assert.True(gift.isPlaying && !menu.isPlaying);
+		Engine.Frames(60);
+		Host.Click("OnScreenCanvas(Clone)/NavigationBar/BackButton");
+		Assert.True(menu.isPlaying && !gift.isPlaying);
 	}
 
 	[Fact]

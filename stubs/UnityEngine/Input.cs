@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: keys, axes, touches and the mouse position, set by the host for a frame.
+// Stand-in for Unity's Input: keys, touches (the first one drags the simulated mouse) and the mouse position, set by the host for a frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,12 +19,16 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+		/// <summary>The first touch drags the simulated mouse: "Mouse X"/"Mouse Y" move 0.1 per pixel of its delta.</summary>
+		public static float GetAxis(string axisName)
+		{
+			Vector2 delta = touchList.Length > 0 ? touchList[0].deltaPosition * 0.1f : Vector2.zero;
+			return axisName == "Mouse X" ? delta.x : axisName == "Mouse Y" ? delta.y : 0f;
+		}
 		public static Vector3 mousePosition { get; set; }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static int touchCount { get { return touchList.Length; } }
@@ -42,8 +46,6 @@ namespace UnityEngine
 			up.Add(key);
 		}
 
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-
 		/// <summary>Touches held for one frame only.</summary>
 		public static void SetTouches(params Touch[] list) { touchList = list; }
 
@@ -57,7 +59,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame();
-			axes.Clear();
 			mousePosition = Vector3.zero;
 		}
 	}
