@@ -119,6 +119,7 @@ public class OverlayTests
 	{
 		GameRun.Start("Loader");
 		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
+		Host.Click("Garage/MapButton"); // the stage map starts the menu music
 		Engine.Frames(60);
 		AudioSource menu = static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/mainmenu");
 
