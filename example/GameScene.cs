@@ -26,6 +26,7 @@ public static partial class Host
 		rain.lighter = (MeshRenderer)Mesh("Lightning", rain.transform);
 		rain.wind = Particles("Wind", rain.transform);
 		rain.rainSheet = Particles("RainSheet", rain.transform);
+		rain.rainSheet.loop = true;
 		rain.onDurationMin = rain.onDurationMax = 0.1f;
 		rain.offDurationMin = 2f;
 		rain.offDurationMax = 5f;

@@ -43,6 +43,7 @@ public class CarCustoms : MonoBehaviour
 
     public void SetWheelWeapon(WheelWeaponType type)
     {
+        carWeapon.ChangeWheelWeapon(type);
     }
 
     public void ToggleOutlineShader(bool toggle)

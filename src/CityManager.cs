@@ -466,9 +466,11 @@ public class CityManager : MonoBehaviour
 			fBlock.playerEnteredBlock -= new PlayerEnteredBlock(OnPlayerEnteredBlock);
 			fBlock.playerExitedBlock -= new PlayerExitedBlock(OnExitBlock);
 			fBlock.playerExitedBlock -= new PlayerExitedBlock(MoveBlockToLeastPoolPriority);
-			// Assumes the recycled block has at least one child; with an empty childBlocks list
-			// this throws.
-			fBlock.childBlocks[0].CloseEntranceTransform();
+			// A leaf has no child entrance to close.
+			if(fBlock.childBlocks.Count > 0)
+			{
+				fBlock.childBlocks[0].CloseEntranceTransform();
+			}
 			AddBlockAsChild(fBlock, nBlock);
 		}
 	}
@@ -643,5 +645,9 @@ public class CityManager : MonoBehaviour
 	{
 		yield return Yielders.Get(delay);
 		int randomWeatherIndex = Random.Range(0,2);
+		if((WeatherType)randomWeatherIndex == WeatherType.Rain)
+		{
+			((Rain)FindObjectOfType(typeof(Rain))).SetRain(true);
+		}
 	}
 }

@@ -125,6 +125,7 @@ public class MissionNavigator : MonoBehaviour
         if (boxDistance < minDetectDistance && focusOnTarget) // near intersect target
         {
             arrowSprite.gameObject.SetActive(false);
+            circle.gameObject.SetActive(true);
 
             // The goal emitter is started only while the direction emitter is active. Otherwise
             // the emitters are left as they are.

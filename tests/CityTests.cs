@@ -129,6 +129,24 @@ public class CityTests
 		Assert.Equal(oldest.transform.position, oldest.transform.Find("LootPattern").position);
 		Assert.Same(current, CityManager.Instance.currentBlock);
 		Assert.Equal(new Vector3(0f, 0f, -188f), current.transform.position);
+
+		// On to the fourth recycle; the second recycled block is a leaf.
+		for (float x = 188f; x < 700f; x += 188f)
+		{
+			CityBlock[] byAge = CityManager.Instance.blockList.OrderBy(b => b.poolPriority).ToArray();
+			Drive(x, 0f);
+			Assert.Equal(byAge.Last().transform.position + Sides[(int)byAge.Last().exitDirections.Keys.Last()] * 188f, byAge[0].transform.position);
+		}
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Theory]
+	[InlineData(2, false)] // picks Clear
+	[InlineData(1, true)] // picks Rain
+	public void ARainPickStartsTheRainAndAClearPickLeavesItOff(int seed, bool rain)
+	{
+		GameTests.EnterStage("Stage1", () => UnityEngine.Random.InitState(seed));
+		Assert.Equal(rain, GameRun.Find<Rain>().rainSheet.isPlaying);
 	}
 
 	[Fact]

@@ -82,6 +82,7 @@ public class EffectsTests
 		car.position = navigator.target + new Vector3(29f, 0f, 0f);
 		Engine.Frames(2);
 		Assert.False(arrow.gameObject.activeSelf);
+		Assert.True(circle.gameObject.activeSelf);
 		Assert.True(circle.localScale.x > 3f);
 	}
 

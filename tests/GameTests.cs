@@ -6,12 +6,13 @@ using Xunit;
 
 public class GameTests
 {
-	/// <summary>Boots, then enters the stage as the stage popup's play button does.</summary>
-	public static CarManager EnterStage(string name = "Stage1")
+	/// <summary>Boots, runs atMenu, then enters the stage as the stage popup's play button does.</summary>
+	public static CarManager EnterStage(string name = "Stage1", Action atMenu = null)
 	{
 		GameRun.Start("Loader");
 		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
 		Engine.Frame();
+		atMenu?.Invoke();
 		StageData stage = CSVParser.ParseCSVFile<StageDatasManager>("Data/CSV/StageData", "StageList").GetStageByName(name);
 		StageDataHolder.Instance.SetDatas(stage,
 			CSVParser.ParseCSVFile<MissionDatasManager>("Data/CSV/MissionsData", "MissionDatas").GetAllMissionsByStage(stage.MissionList),
@@ -24,7 +25,7 @@ public class GameTests
 	[Fact]
 	public void EnteringAStagePlacesTheProfilesCarArmedAfterTheCountdown()
 	{
-		CarManager manager = EnterStage();
+		CarManager manager = EnterStage("Stage1", () => PlayerPrefsManager.Instance.PlayerData.CarData.CurrentWheel = "Spikes");
 
 		GameObject car = manager.CurrentCar;
 		Assert.Equal("Buggy(Clone)", car.name);
@@ -35,6 +36,7 @@ public class GameTests
 		Assert.Equal(new[] { "Gatling", "Shotgun" }, car.GetComponentsInChildren<Weapon>().Select(w => w.name));
 		Assert.Same(car.transform.Find("Weapons/Gatling").GetComponent<Renderer>(), manager.mainWeaponRenderer);
 		Assert.Same(car.transform.Find("Weapons/Shotgun").GetComponent<Renderer>(), manager.sideWeaponRenderer);
+		Assert.True(car.transform.Find("Weapons/Spikes").gameObject.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 
