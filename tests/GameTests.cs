@@ -6,13 +6,14 @@ using Xunit;
 
 public class GameTests
 {
-	/// <summary>Boots, then enters the stage as the stage popup's play button does.</summary>
-	public static CarManager EnterStage(string name = "Stage1")
+	/// <summary>Boots, runs atMenu, then enters the stage as the stage popup's play button does.</summary>
+	public static CarManager EnterStage(string name = "Stage1", Action atMenu = null)
 	{
 		GameRun.Start("Loader");
 		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
 		Host.Click("Garage/MapButton");
 		Engine.Frames(2);
+		atMenu?.Invoke();
 		StageData stage = CSVParser.ParseCSVFile<StageDatasManager>("Data/CSV/StageData", "StageList").GetStageByName(name);
 		StageDataHolder.Instance.SetDatas(stage,
 			CSVParser.ParseCSVFile<MissionDatasManager>("Data/CSV/MissionsData", "MissionDatas").GetAllMissionsByStage(stage.MissionList),
@@ -25,7 +26,7 @@ public class GameTests
 	[Fact]
 	public void EnteringAStagePlacesTheProfilesCarArmedAfterTheCountdown()
 	{
-		CarManager manager = EnterStage();
+		CarManager manager = EnterStage("Stage1", () => PlayerPrefsManager.Instance.PlayerData.CarData.CurrentWheel = "Spikes");
 
 		GameObject car = manager.CurrentCar;
 		Assert.Equal("Buggy(Clone)", car.name);
@@ -36,6 +37,7 @@ public class GameTests
 		Assert.Equal(new[] { "Gatling", "Shotgun" }, car.GetComponentsInChildren<Weapon>().Select(w => w.name));
 		Assert.Same(car.transform.Find("Weapons/Gatling").GetComponent<Renderer>(), manager.mainWeaponRenderer);
 		Assert.Same(car.transform.Find("Weapons/Shotgun").GetComponent<Renderer>(), manager.sideWeaponRenderer);
+		Assert.True(car.transform.Find("Weapons/Spikes").gameObject.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 
