@@ -20,7 +20,13 @@ public static partial class Host
 		GameObject hud = UI("HUD", null, typeof(Canvas));
 		Set(hud.AddComponent<UIManager>(), "scoreText", Label("Score", hud.transform, "0"));
 		Obj("WorldUI", null, typeof(WorldUI));
-		Obj("EnemyManager", null, typeof(EnemyManager));
+		EnemyManager enemies = Obj("EnemyManager", null, typeof(EnemyManager)).GetComponent<EnemyManager>();
+		// The stage's zombies are copies of this hidden one.
+		GameObject template = Piece("Zombie", Vector3.zero, "Enemy", "Enemy", typeof(BaseZombie), typeof(Rigidbody));
+		template.transform.SetParent(enemies.transform, false);
+		Paint(template);
+		template.SetActive(false);
+		Set(enemies, "zombieTemplate", template.GetComponent<BaseZombie>());
 		BuildCityObjects();
 		Rain rain = Obj("Rain").AddComponent<Rain>();
 		rain.lighter = (MeshRenderer)Mesh("Lightning", rain.transform);

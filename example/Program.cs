@@ -83,6 +83,7 @@ public static class Program
 	static void Show(Transform t, int depth, StringBuilder sb)
 	{
 		if (!t.gameObject.activeInHierarchy) return;
+		if (t.GetComponent<BaseZombie>() is BaseZombie queued && queued.isQueued) return; // nothing of it is on screen
 		sb.Append(' ', depth * 2).Append(t.name).Append(' ').Append(t.position.ToString());
 		if (t.rotation != Quaternion.identity) sb.Append(" rot=").Append(t.eulerAngles.ToString());
 		if (t.localScale != Vector3.one) sb.Append(" scale=").Append(t.localScale.ToString());

@@ -5,8 +5,7 @@ using UnityEngine;
 /// </summary>
 public class BaseZombie : MonoBehaviour
 {
-	[SerializeField]
-	private float health = 100f;
+	public float health = 100f;
 
 	public ZombieAI AI = new ZombieAI();
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Hands hits to the zombies and knows the city block the player is in.
@@ -6,6 +7,11 @@ using UnityEngine;
 public class EnemyManager : MonoBehaviour
 {
 	public CityBlock currentCityBlock;
+
+	/// <summary>
+	/// The zombie that the stage's zombies are copied from.
+	/// </summary>
+	public BaseZombie zombieTemplate;
 
 	private static EnemyManager _instance;
 	public static EnemyManager Instance
@@ -18,6 +24,33 @@ public class EnemyManager : MonoBehaviour
 			}
 			return _instance;
 		}
+	}
+
+	void Start()
+	{
+		NotificationCenter.DefaultCenter().AddObserver(this, "OnLaserHit");
+	}
+
+	/// <summary>
+	/// Makes the stage's ZombiesCount zombies, taking its kinds in turn, and queues each on the
+	/// spawn points of the player's block.
+	/// </summary>
+	public void SpawnStageZombies()
+	{
+		List<ZombieData> kinds = StageDataHolder.Instance.Zombies;
+		for(int i = 0; i < StageDataHolder.Instance.StageData.ZombiesCount; i++)
+		{
+			BaseZombie zombie = Instantiate(zombieTemplate);
+			zombie.name = kinds[i % kinds.Count].Name;
+			zombie.health = kinds[i % kinds.Count].Health;
+			zombie.gameObject.SetActive(true);
+			currentCityBlock.RespawnZombie(zombie);
+		}
+	}
+
+	void OnLaserHit(Notification notification)
+	{
+		HitZombie((GameObject)notification.data, PlayerPrefsManager.Instance.WeaponData.GetWeapon("Laser").Damage, DamageType.Laser);
 	}
 
 	/// <summary>

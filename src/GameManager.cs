@@ -51,6 +51,7 @@ public class GameManager : MonoBehaviour
 	{
 		yield return StartCoroutine(OnScreenManager.instance.canvas.CountDownIEnum());
 		CarManager.Instance.InitializeCar();
+		EnemyManager.Instance.SpawnStageZombies();
 	}
 
 	/// <summary>

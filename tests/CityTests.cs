@@ -138,6 +138,7 @@ public class CityTests
 		BaseZombie first = GameRun.Find<BaseZombie>();
 		BaseZombie second = UnityEngine.Object.Instantiate(first.gameObject).GetComponent<BaseZombie>();
 		SpawnPoint offRoad = Block(1).spawnPoints[1], onRoad = Block(0).spawnPoints[0];
+		onRoad.zombieQueue.Clear(); // the stage's own zombies out of the way
 
 		offRoad.PushZombie(first);
 		offRoad.PushZombie(second);

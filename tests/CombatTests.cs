@@ -1,15 +1,10 @@
+using System.Linq;
 using Model.Enum;
 using UnityEngine;
 using Xunit;
 
 public class CombatTests
 {
-	class LaserHits : MonoBehaviour
-	{
-		public int count;
-		void OnLaserHit(Notification n) { count++; }
-	}
-
 	static Transform car;
 
 	static BaseZombie EnterWithZombie()
@@ -72,23 +67,32 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void TheLaserIgnoresADeadTarget()
+	public void EachEntryIntoTheLaserTakesItsDamageUntilTheZombieIsDeadThenNoMore()
 	{
 		BaseZombie zombie = EnterWithZombie();
 		VehicleCommonObjects.Instance.SetWeapon("Laser");
-		LaserHits hits = zombie.gameObject.AddComponent<LaserHits>();
-		NotificationCenter.DefaultCenter().AddObserver(hits, "OnLaserHit");
-		Vector3 ahead = car.position + car.forward * 10f;
+		for (int i = 0; i < 51; i++)
+		{
+			zombie.transform.position = car.position + car.forward * 10f;
+			Engine.Frame();
+			zombie.transform.position = Vector3.up * 500f;
+			Engine.Frame();
+			Assert.Equal(i < 49 ? LifeState.ALIVE : LifeState.DEAD, zombie.AI.lifeState);
+		}
+		Assert.Equal(0f, zombie.health);
+	}
 
-		zombie.transform.position = ahead;
-		Engine.Frame();
-		Assert.Equal(1, hits.count);
-		zombie.transform.position = Vector3.up * 500f;
-		zombie.TakeDamage(100f);
-		Engine.Frame();
-		zombie.transform.position = ahead;
-		Engine.Frame();
-		Assert.Equal(1, hits.count);
+	[Fact]
+	public void AStagesZombiesOfItsKindsInTurnComeInAtTheRoadSpawnPointOfTheCarsBlock()
+	{
+		GameTests.EnterStage("Stage2");
+		BaseZombie[] made = Object.FindObjectsOfType<BaseZombie>().Where(z => z.name != "Zombie").ToArray();
+		Assert.Equal(Enumerable.Range(0, 15).Select(i => i % 2 == 0 ? "Walker" : "Runner"), made.Select(z => z.name));
+		Assert.Equal(new[] { 100f, 60f }, made.Take(2).Select(z => z.health));
+
+		GameRun.Until(() => made.All(z => !z.isQueued), 15 * 60 + 1);
+		Assert.All(made, z => Assert.Equal(CityManager.Instance.blockList[0].spawnPoints[0].transform.position, z.transform.position));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

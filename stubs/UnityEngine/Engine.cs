@@ -56,7 +56,12 @@ namespace UnityEngine
 		/// <summary>Forgets every object, prefab, scene, coroutine, input and time: a fresh start.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in sceneObjects.ToList()) go.destroyed = true;
+			foreach (GameObject go in sceneObjects.ToList())
+			{
+				// Its components read as destroyed too, as after Destroy, so kept references (observers) are null.
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			sceneObjects.Clear();
 			coroutines.Clear();
 			destroyQueue.Clear();
