@@ -85,7 +85,8 @@ public static class Program
 	static void Show(Transform t, int depth, StringBuilder sb)
 	{
 		if (!t.gameObject.activeInHierarchy) return;
-		if (t.GetComponent<BaseZombie>() is BaseZombie queued && queued.isQueued) return; // nothing of it is on screen
+		BaseZombie zombie = t.GetComponent<BaseZombie>();
+		if (zombie != null && zombie.isQueued) return; // nothing of it is on screen
 		sb.Append(' ', depth * 2).Append(t.name).Append(' ').Append(t.position.ToString());
 		if (t.rotation != Quaternion.identity) sb.Append(" rot=").Append(t.eulerAngles.ToString());
 		if (t.localScale != Vector3.one) sb.Append(" scale=").Append(t.localScale.ToString());
@@ -93,7 +94,6 @@ public static class Program
 		if (text != null && text.enabled) sb.Append(" \"").Append(text.text).Append('"');
 		TextMesh mesh = t.GetComponent<TextMesh>();
 		if (mesh != null) sb.Append(" \"").Append(mesh.text).Append('"');
-		BaseZombie zombie = t.GetComponent<BaseZombie>();
 		if (zombie != null) sb.Append(' ').Append(zombie.AI.lifeState);
 		CanvasGroup group = t.GetComponent<CanvasGroup>();
 		if (group != null) sb.Append(" alpha=").Append(group.alpha.ToString("0.##", CultureInfo.InvariantCulture));

@@ -41,8 +41,9 @@ public class EnemyManager : MonoBehaviour
 		for(int i = 0; i < StageDataHolder.Instance.StageData.ZombiesCount; i++)
 		{
 			BaseZombie zombie = Instantiate(zombieTemplate);
-			zombie.name = kinds[i % kinds.Count].Name;
-			zombie.health = kinds[i % kinds.Count].Health;
+			ZombieData kind = kinds[i % kinds.Count];
+			zombie.name = kind.Name;
+			zombie.health = kind.Health;
 			zombie.gameObject.SetActive(true);
 			currentCityBlock.RespawnZombie(zombie);
 		}
