@@ -19,6 +19,10 @@ public static partial class Host
 		GameObject garage = BuildGarage(), map = BuildStageMap();
 		Set(holder, "garageSetup", garage);
 		Set(holder, "stageMapSetup", map);
+		// StageSelectManager stays active beside the holder, so the map and the menu music are set up on load.
+		StageSelectManager stages = holder.gameObject.AddComponent<StageSelectManager>();
+		Set(stages, "stageCount", 5);
+		Set(stages, "stageArea", map.transform.GetChild(0).GetComponent<StageArea>());
 		// The menu opens on the garage; its map button shows the stage map.
 		UI("MapButton", garage.transform, typeof(Button)).GetComponent<Button>().onClick.AddListener(() => holder.SwitchSetup(false));
 		map.SetActive(false);
@@ -110,11 +114,10 @@ public static partial class Host
 		return go;
 	}
 
-	/// <summary>The stage map: StageSelectManager, its StageArea (child 0) and the stage popup.</summary>
+	/// <summary>The stage map: its StageArea (child 0) and the stage popup.</summary>
 	static GameObject BuildStageMap()
 	{
 		GameObject map = UI("StageMap", null);
-		Set(map.AddComponent<StageSelectManager>(), "stageCount", 5);
 		GameObject areaObject = UI("StageArea", map.transform);
 		StageArea area = areaObject.AddComponent<StageArea>();
 		Set(area, "buttonsParent", areaObject.transform);

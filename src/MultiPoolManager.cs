@@ -138,6 +138,11 @@ public class MultiPoolManager : MonoBehaviour
 			WeaponPickupPool.instance.PoolAll();
 			WorldTextPool.instance.PoolAll();
 			WorldUiIndicatorPool.instance.PoolAll();
+			// Blocks still in the city reset through OnPool, as CityObjectsPool.PoolObject does for one.
+			foreach (BlockSpawnerController block in FindObjectsOfType<BlockSpawnerController>())
+			{
+				block.OnPool.Invoke();
+			}
 
 			for (int i = 0; i < CityObjects.CityObjectsPool.instance.pools.Count; i++)
 			{

@@ -114,6 +114,33 @@ public class CityTests
 	}
 
 	[Fact]
+	public void BackFromAStagePlaysTheMenuMusicAndTheNextStagesBlocksHoldOnlyItsListenersAndMission()
+	{
+		City("Stage1");
+		Host.Click("OnScreenCanvas(Clone)/NavigationBar/BackButton");
+		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
+		Engine.Frames(2);
+		Assert.True(static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/mainmenu").isPlaying);
+
+		GameTests.Play("Stage2");
+		Engine.Frames(300);
+		CityManager city = CityManager.Instance;
+		foreach (CityBlock block in city.blockList)
+		{
+			foreach (string name in new[] { "playerEnteredBlock", "playerExitedBlock", "playerEnteredMissionBlock", "playerExitedMissionBlock" })
+			{
+				Delegate listeners = (Delegate)typeof(CityBlock).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(block);
+				Assert.All(listeners?.GetInvocationList() ?? new Delegate[0], d => Assert.Same(city, d.Target));
+			}
+			Assert.Equal(block == city.mainMissionBlock, block.isMissionBlock);
+			Assert.Equal(block == city.mainMissionBlock, block.blockMission != null);
+		}
+		Assert.Equal("M2", city.mainMissionBlock.blockMission.missionData.ID);
+		Drive(city.mainMissionBlock.transform.position.x, city.mainMissionBlock.transform.position.z);
+		Assert.Equal("Survive in the mission area until the time runs out", Host.Find("OnScreenCanvas(Clone)/InfoCanvas/NotificationBar").GetComponentInChildren<UnityEngine.UI.Text>().text);
+	}
+
+	[Fact]
 	public void EndlessRecyclingMovesTheOldestBlockOntoTheNewestAndKeepsTheCurrentOne()
 	{
 		City("Stage5");

@@ -6,14 +6,19 @@ using Xunit;
 
 public class GameTests
 {
-	/// <summary>Boots, runs atMenu, then enters the stage as the stage popup's play button does.</summary>
+	/// <summary>Boots, runs atMenu, then plays the stage.</summary>
 	public static CarManager EnterStage(string name = "Stage1", Action atMenu = null)
 	{
 		GameRun.Start("Loader");
 		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
-		Host.Click("Garage/MapButton");
 		Engine.Frames(2);
 		atMenu?.Invoke();
+		return Play(name);
+	}
+
+	/// <summary>From the menu, loads the stage as the stage popup's play button does.</summary>
+	public static CarManager Play(string name)
+	{
 		StageData stage = CSVParser.ParseCSVFile<StageDatasManager>("Data/CSV/StageData", "StageList").GetStageByName(name);
 		StageDataHolder.Instance.SetDatas(stage,
 			CSVParser.ParseCSVFile<MissionDatasManager>("Data/CSV/MissionsData", "MissionDatas").GetAllMissionsByStage(stage.MissionList),

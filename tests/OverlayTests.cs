@@ -119,9 +119,9 @@ public class OverlayTests
 	{
 		GameRun.Start("Loader");
 		GameRun.Until(() => Application.loadedLevelName == "MainMenu");
-		Host.Click("Garage/MapButton"); // the stage map starts the menu music
 		Engine.Frames(60);
 		AudioSource menu = static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/mainmenu");
+		Assert.True(menu.isPlaying && !Host.Find("StageMap").activeSelf);
 
 		Host.Click("OnScreenCanvas(Clone)/NavigationBar/GiftButton");
 		AudioSource gift = static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/rewards_bgm");
