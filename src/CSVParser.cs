@@ -15,7 +15,7 @@ public class CSVParser
 	
 	public static T ParseCSVFile<T> (string file, string fieldName = null)
 	{
-		string[] data = (Resources.Load (file) as TextAsset).text.Split ('\n');
+		string[] data = (Resources.Load (file) as TextAsset).text.TrimEnd ('\n').Split ('\n');
 		// The first row holds the property names and the rest are records; cell j takes the name
 		// of header j.
 		string[] fields = data [0].Split (DELIMITER);
@@ -49,7 +49,7 @@ public class CSVParser
 				// Matches any cell containing "{", including quoted ones. A cell like "{a/b}"
 				// becomes ["a","b"].
 				if (propValue.Contains ("{")) {
-					string[] stringArray = propValue.Split ('/');
+					string[] stringArray = props [j].Split ('/');
 					
 					propValue = "[";
 					

@@ -77,6 +77,8 @@ public class CarManager : MonoBehaviour
         // Needs carData from the step above. If no prefab matches CarName, this returns null and
         // leaves CurrentCar unset.
         currentCarController = GetVehicle();
+        // The cars SwitchCar chooses among.
+        carControllers = FindObjectsOfType<RCCCarControllerV2>();
 
         // This runs before the camera and reference setup, because both of them read from
         // VehicleCommonObjects.Instance.

@@ -271,11 +271,12 @@ public class RewardManager : MonoBehaviour
 	
 	/// <summary>
 	/// Only cars, weapons and side weapons have upgrades, so Zombies and Weather change nothing
-	/// here and leave UpgradeText as it was.
+	/// here and their UpgradeText is the reward's name.
 	/// </summary>
 	private void Upgrade(string objName,UnlockablesType uType){
 		
 		float upgradeValue = 0f;
+		UpgradeText = objName;
 		
 		switch (uType) {
 		
@@ -324,7 +325,6 @@ public class RewardManager : MonoBehaviour
 		CarStats stats = vehicles.GetVehicle(carName);
 		float upgradeValue = 0;
 		string upgradeType = GetRandomAttributeOfType<VehicleAttributes> ();
-		upgradeType = "Speed";
 		if (upgradeType == VehicleAttributes.Defense.ToString ()) {
 			upgradeValue = Mathf.Round (Random.Range (minValue, stats.MaxDefUpgrade) * 100f) / 100f;
 			vData.Defense += upgradeValue;

@@ -1,3 +1,4 @@
+using LitJson;
 using Xunit;
 
 public class CSVParserTests
@@ -19,5 +20,10 @@ public class CSVParserTests
 		Assert.Equal(new[] { "A", "B" }, first.MissionList);
 		Assert.False(stages.StageList[1].IsCompleted);
 		Assert.Equal(new[] { "C" }, stages.StageList[1].MissionList);
+
+		// A list under a quoted column name, read as plain JSON
+		JsonData rows = CSVParser.ParseCSVFile<JsonData>("TestData/Stages", "StageList")["StageList"];
+		Assert.Equal(2, rows.Count);
+		Assert.Equal("Z2", (string)rows[0]["ZombieIDs"][1]);
 	}
 }

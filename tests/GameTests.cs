@@ -58,6 +58,8 @@ public class GameTests
 		Assert.Equal(new[] { "Laser", "RocketPod" }, manager.CurrentCar.GetComponentsInChildren<Weapon>().Select(w => w.name));
 		manager.SetSideWeaponType(null);
 		Assert.Equal(SideWeaponType.RocketPod, manager.sideWeaponType);
+		manager.SwitchCar("Buggy(Clone)");
+		Assert.True(manager.CurrentCar.activeSelf && manager.CurrentCar.GetComponent<RCCCarControllerV2>().mobileController);
 
 		saved.CurrentPrimaryWeapon = "laser";
 		Assert.Throws<ArgumentException>(() => manager.InitializeCar());

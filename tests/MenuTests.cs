@@ -123,6 +123,15 @@ public class MenuTests
 		Assert.Equal("+4 Speed", RewardManager.Instance.Labels.Single());
 		Assert.Equal(8.4f, PlayerPrefsManager.Instance.VehiclesData.GetVehicle("Buggy").Speed, 4);
 		Assert.Contains("Buggy", PlayerPrefs.GetString("Vehicles_Upgrade"));
+
+		Random.InitState(117); // Buggy again, its Health drawn
+		RewardManager.Instance.UnlockRandomReward();
+		Assert.Equal("+31 Health", RewardManager.Instance.Labels.Single());
+		Assert.Equal(431, PlayerPrefsManager.Instance.VehiclesData.GetVehicle("Buggy").Health);
+
+		Random.InitState(8); // Clear, owned and with nothing to upgrade
+		RewardManager.Instance.UnlockRandomReward();
+		Assert.Equal("Clear", RewardManager.Instance.Labels.Single());
 	}
 
 	[Theory]
