@@ -101,8 +101,8 @@ public class InfoCanvas : MonoBehaviour
         // A zero or negative duration snaps straight to the end state with no coroutine.
         if (duration <= 0f)
         {
-            shade.color = new Color(shade.color.r, shade.color.g, shade.color.b, (value) ? 0f : 1f);
-            shadeGroup.alpha = (value) ? 0f : 1f;
+            shade.color = new Color(shade.color.r, shade.color.g, shade.color.b, (value) ? 1f : 0f);
+            shadeGroup.alpha = (value) ? 1f : 0f;
             shade.gameObject.SetActive(value);
         }
         else

@@ -12,6 +12,8 @@ public class LoadingCanvas : MonoBehaviour
     [SerializeField] private Image _zombieHead;
 
     private Animator _zombieHeadAnimator;
+    private IEnumerator _faderIEnum;
+    private IEnumerator _animationIEnum;
     private void Awake()
     {
         _loadingBG = GetComponent<Image>();
@@ -24,6 +26,11 @@ public class LoadingCanvas : MonoBehaviour
     {
         float from = (value) ? 0f : 1f;
         float to = (value) ? 1f : 0f;
+        // A fade still running is stopped, so only the newest call sets the alpha.
+        if (_faderIEnum != null)
+        {
+            StopCoroutine(_faderIEnum);
+        }
         // Only an exact zero snaps; a negative duration starts a coroutine whose loop never runs.
         if (duration == 0f)
         {
@@ -31,10 +38,8 @@ public class LoadingCanvas : MonoBehaviour
         }
         else
         {
-            // Stopping by name has no effect on a routine started from an IEnumerator, so fades
-            // may overlap.
-            StopCoroutine("SetFaderIEnum");
-            StartCoroutine(SetFaderIEnum(from, to, duration));
+            _faderIEnum = SetFaderIEnum(from, to, duration);
+            StartCoroutine(_faderIEnum);
         }
     }
 
@@ -54,15 +59,19 @@ public class LoadingCanvas : MonoBehaviour
     /// </summary>
     public void SetActiveAnimations(bool value, float delay = 2f)
     {
-        // Showing is immediate; hiding waits for the delay first.
+        // Showing is immediate; hiding waits for the delay first. A hide still waiting is stopped.
+        if (_animationIEnum != null)
+        {
+            StopCoroutine(_animationIEnum);
+        }
         if (value)
         {
             _zombieHeadAnimator.SetBool("isShown", value);
         }
         else
         {
-            StopCoroutine(SetAnimationIEnum(value, delay));
-            StartCoroutine(SetAnimationIEnum(value, delay));
+            _animationIEnum = SetAnimationIEnum(value, delay);
+            StartCoroutine(_animationIEnum);
         }
     }
     IEnumerator SetAnimationIEnum(bool value, float delay)

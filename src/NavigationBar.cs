@@ -129,6 +129,7 @@ public class NavigationBar : MonoBehaviour
     private void CheckGiftButton(int coins)
     {
         giftButton.interactable = (coins >= 100);
+        canOpen = giftButton.interactable;
         giftAnimation.SetBool("isShown", giftButton.interactable);
 
 

@@ -23,6 +23,8 @@ public class NotificationBar : MonoBehaviour
 
     public void IsShown(bool value, float duration)
     {
+        // A slide still running would end on its own target, and a slide out disables the bar.
+        StopAllCoroutines();
         if(duration > 0f)
         {
             StartCoroutine(Slide(value, duration));

@@ -67,7 +67,7 @@ public class OnCameraCanvas : MonoBehaviour
 
         // The panel ignores input during the 0.75 s fade and is set to the requested state at the
         // end.
-        _rewardPanel.group.interactable = !value;
+        _rewardPanel.group.interactable = false;
 
         if (value)
         {

@@ -37,6 +37,8 @@ public class Rain : MonoBehaviour {
 			isLightning = withLightning;
 			if(withLightning)
 			{
+				// The loop from Start or an earlier call is stopped, so only one toggles the light.
+				StopAllCoroutines();
 				StartCoroutine(Lightning());	
 			}
 			else

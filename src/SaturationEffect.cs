@@ -24,6 +24,13 @@ public class SaturationEffect : MonoBehaviour
 	{
 		instance = this;
 	}
+
+	void OnDestroy ()
+	{
+		if (rbMaterial != null) {
+			DestroyImmediate (rbMaterial);
+		}
+	}
 	
 	void Start ()
 	{

@@ -39,6 +39,37 @@ public class OverlayTests
 	}
 
 	[Fact]
+	public void ACurtainShownWhileItLiftsStaysWithItsHead()
+	{
+		GameRun.Start("MainMenu");
+		OnScreenCanvas overlay = TransitionManager.instance.canvas;
+		overlay.SetLoading(false, 1f);
+		Engine.Frames(10);
+		overlay.SetLoading(true, 0.25f);
+		Engine.Frames(90);
+
+		Assert.Equal(1f, overlay.loading.GetComponent<CanvasGroup>().alpha);
+		Assert.True(overlay.loading.transform.GetChild(0).GetComponent<Animator>().GetBool("isShown"));
+	}
+
+	[Fact]
+	public void TheShadeAtOnceAndTheBarShownWhileItSlidesOutEndShown()
+	{
+		GameRun.Start("MainMenu");
+		OnScreenManager.instance.ShowShade(true, 0f);
+		Assert.Equal(1f, Host.Find("OnScreenCanvas(Clone)/InfoCanvas/Shade").GetComponent<Image>().color.a);
+		Assert.Equal(1f, Host.Find("OnScreenCanvas(Clone)/InfoCanvas/Shade/Bars").GetComponent<CanvasGroup>().alpha);
+
+		GameObject bar = Host.Find("OnScreenCanvas(Clone)/InfoCanvas/NotificationBar");
+		OnScreenManager.instance.SetNotificationBar("REACH THE EXIT", false);
+		Engine.Frames(60);
+		OnScreenManager.instance.SetNotificationBar("REACH THE EXIT", true);
+		Engine.Frames(240);
+		Assert.True(bar.activeSelf);
+		Assert.Equal(new Vector2(0f, -50f), bar.GetComponent<RectTransform>().anchoredPosition);
+	}
+
+	[Fact]
 	public void TheTipSwitchShowsEveryTipOfTheTableInTheInfoBox()
 	{
 		GameRun.Start("MainMenu");

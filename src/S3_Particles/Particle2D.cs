@@ -23,7 +23,7 @@ namespace S3_Particles
 			get{
 				// A destroyed camera tests false, so it triggers a fresh lookup.
 				_camera2D = ( _camera2D && _camera2D.gameObject ) ? _camera2D : SetCamera2D() ;
-				if( !_camera2D.gameObject.activeInHierarchy ) { _camera2D = SetCamera2D(); }
+				if( _camera2D && !_camera2D.gameObject.activeInHierarchy ) { _camera2D = SetCamera2D(); }
 				return _camera2D;
 			}
 			set
