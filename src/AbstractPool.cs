@@ -226,7 +226,7 @@ public abstract class AbstractPool<T> : MonoBehaviour {
 			{
 				// Only the first entry's priority is read, because the loop breaks after one pass.
 				// Each call bumps it. With maxBuffer 10, calls 1 to 10 return entries 0 to 9, and
-				// call 11 resets the count and returns entry 0.
+				// call 11 returns entry 0 and sets the count to 1, so call 12 returns entry 1.
 				for (int j = 0; j < pooledObjects[i].Count; j++)
 				{
 					//stopsations with missing units
@@ -238,7 +238,7 @@ public abstract class AbstractPool<T> : MonoBehaviour {
 					pooledObjects[i][j].priority++;
 					if (pooledObjects[i][j].priority > maxBuffer)
 					{
-						pooledObjects[i][j].priority = 0;
+						pooledObjects[i][j].priority = 1;
 						type = pooledObjects[i][j].component;
 						// Without hard pooling, every call spawns and returns a new copy, so the
 						// list grows.

@@ -329,9 +329,8 @@ public class CityManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reattaches an existing block as the child of oldBlock instead of generating a new one. For
-	/// each exit of oldBlock it rewires and moves the same block, so with several exits the block
-	/// ends up at the last exit.
+	/// Reattaches an existing block as the child of oldBlock instead of generating a new one, on
+	/// oldBlock's first exit; its other exits stay open.
 	/// </summary>
 	private void AddBlockAsChild(CityBlock childBlock, CityBlock oldBlock)
 	{
@@ -373,6 +372,7 @@ public class CityManager : MonoBehaviour
 
 			//Open the exits on the new blocks so we can keep building
 			StartCoroutine(OpenExits(newBlock));
+			break;
 		}
 	}
 
@@ -471,6 +471,12 @@ public class CityManager : MonoBehaviour
 			{
 				fBlock.childBlocks[0].CloseEntranceTransform();
 			}
+			// It leaves its children and its old parent behind.
+			fBlock.childBlocks.Clear();
+			if(fBlock.parentBlock != null)
+			{
+				fBlock.parentBlock.childBlocks.Remove(fBlock);
+			}
 			AddBlockAsChild(fBlock, nBlock);
 		}
 	}
@@ -494,15 +500,18 @@ public class CityManager : MonoBehaviour
 	private void OnPlayerEnteredBlock(CityBlock oldBlock)
 	{
 		EnemyManager.Instance.currentCityBlock = oldBlock;
+		if(isEndless)
+		{
+			// Refreshing the entered block's priority keeps it at the back of the sort order, so
+			// it is not chosen for recycling. It is done before the block becomes current, which
+			// the refresh skips.
+			MoveBlockToLeastPoolPriority(oldBlock);
+		}
 		currentBlock = oldBlock;
 		oldBlock.TogglePathFinder (true);
 
 		if(isEndless)
 		{
-			// Refreshing the entered block's priority keeps it at the back of the sort order, so
-			// it is not chosen for recycling.
-			MoveBlockToLeastPoolPriority(currentBlock);
-
 			if(!oldBlock.hasTraversed)
 			{
 				oldBlock.hasTraversed = true;

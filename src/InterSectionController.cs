@@ -13,12 +13,11 @@ public class InterSectionController : MonoBehaviour
 
 
 	/// <summary>
-	/// Hides the side block only when this intersection has children, then parents a fresh exit
-	/// piece here.
+	/// Hides the side block, if there is one, then parents a fresh exit piece here.
 	/// </summary>
 	public void OpenExit()
 	{
-		if (transform.childCount > 0) {
+		if (prefab != null) {
 			prefab.gameObject.SetActive (false);
 		}
 		exit = SetObject (BlockFactory.Instance.CreateExit ());
@@ -48,9 +47,9 @@ public class InterSectionController : MonoBehaviour
 
 	public void PutRemainingBlocks()
 	{
-		// Does nothing once anything is already attached, so repeated calls never stack side
-		// blocks.
-		if( transform.childCount > 0 || prefab != null)
+		// Does nothing once a side block is attached, so repeated calls never stack side blocks.
+		// Pieces hidden by Reset may still be children; they do not count.
+		if( prefab != null)
 			return;
 
 		prefab = SetObject (BlockFactory.Instance.CreateSideBlock ());

@@ -5,8 +5,8 @@ public class MissionPool : AbstractPool<BaseMission>
 	public static bool hasInstance;
 	public static MissionPool instance = null;
 	/// <summary>
-	/// The first enabled pool becomes the static instance. hasInstance then follows the base
-	/// class's initialized flag, so a failed init allows a later pool to claim instance.
+	/// The first enabled pool becomes the static instance. hasInstance then follows that pool's
+	/// initialized flag, so a failed init allows a later pool to claim instance.
 	/// </summary>
 	protected override void OnEnabled()
 	{
@@ -19,7 +19,7 @@ public class MissionPool : AbstractPool<BaseMission>
 		}
 		else
 		{
-			hasInstance = initialized;
+			hasInstance = instance.initialized;
 			base.OnEnabled();
 		}
 	}

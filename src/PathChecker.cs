@@ -23,8 +23,7 @@ public class PathChecker : MonoBehaviour
 	[HideInInspector]
 	public bool isCalculating;
 	/// <summary>
-	/// Declared but not passed to CheckSphere, so the probe below hits any layer, including the
-	/// block's own colliders.
+	/// Only colliders on layer 12 (CityBlock) close a side, so the probes' own colliders do not.
 	/// </summary>
 	int layermask = 1 << 12;
 
@@ -50,7 +49,7 @@ public class PathChecker : MonoBehaviour
 		{
 			foreach(PathCollider c in colliderGroup)
 			{
-				if(Physics.CheckSphere(c.transform.position, 10f))
+				if(Physics.CheckSphere(c.transform.position, 10f, layermask))
 				{
 					// closedBlocks is only cleared by ResetChecker, so repeated checks without a
 					// reset add duplicate directions.

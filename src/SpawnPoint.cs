@@ -43,9 +43,9 @@ public class SpawnPoint : MonoBehaviour
     /// <param name="forced">If set to <c>true</c> forced.</param>
     public void ToggleSpawning(bool toggle, bool forced)
     {
-        // The queue is emptied only when spawning was already off and the call is forced. The
-        // queued zombies are handed back to the current block.
-        if(!canSpawn && forced)
+        // The queue is emptied when spawning is switched off and the call is forced. The queued
+        // zombies are handed back to the current block.
+        if(!toggle && forced)
         {
             ClearQueue();
         }
@@ -71,6 +71,10 @@ public class SpawnPoint : MonoBehaviour
         while (zombieQueue.Count > 0) 
         {
             zombieTransformHolder = zombieQueue.Dequeue() as BaseZombie;
+            if(zombieTransformHolder == null)
+            {
+                continue;
+            }
             zombieTransformHolder.isQueued = false;
             CityManager.Instance.currentBlock.RespawnZombie(zombieTransformHolder);
         }
@@ -86,8 +90,9 @@ public class SpawnPoint : MonoBehaviour
             
             if(zombieTransformHolder == null)
             {
-                // A null entry does not end the method here, so the next line throws.
-                yield return null;
+                // A zombie destroyed while queued is dropped, and the next one is tried at once.
+                StartCoroutine("Spawner");
+                yield break;
             }
 
             zombieTransformHolder.transform.position = transform.position;
@@ -99,8 +104,7 @@ public class SpawnPoint : MonoBehaviour
             }    
         }
         yield return Yielders.Get(spawnDelay);
-        // Each pass starts a new coroutine by reference, not by name, so StopCoroutine("Spawner")
-        // in OnDisable only stops the first one. Deactivating the object stops them all.
-        StartCoroutine(Spawner());
+        // Each pass starts the next by name, so StopCoroutine("Spawner") in OnDisable ends the chain.
+        StartCoroutine("Spawner");
     }
 }

@@ -13,7 +13,7 @@ public class BootTests
 	static Transform Container<T>() where T : Component { return Host.Find("PoolMaster(Clone)/Pools/" + typeof(T).Name + "/" + typeof(T).Name).transform; }
 
 	[Fact]
-	public void BootingBuildsEveryPoolAndOpensTheMainMenu()
+	public void BootingBuildsEveryPoolOnceAndOpensTheMainMenu()
 	{
 		Boot();
 		Transform pools = Host.Find("PoolMaster(Clone)/Pools").transform;
@@ -26,6 +26,10 @@ public class BootTests
 			Assert.All(container.Cast<Transform>(), t => Assert.False(t.gameObject.activeSelf));
 		}
 		Transform city = Host.Find("PoolMaster(Clone)/CityObjectsPool").transform;
+		// A second enable keeps the city pools as they are.
+		city.GetComponent<CityObjects.CityObjectsPool>().enabled = false;
+		city.GetComponent<CityObjects.CityObjectsPool>().enabled = true;
+		Assert.Equal(3, city.childCount);
 		Assert.Equal(new[] { 10, 20, 40 }, new[] { "CenterBlock", "SideBlock", "Exit" }.Select(n => city.Find(n).childCount));
 		Assert.Empty(Engine.Errors);
 	}
@@ -39,6 +43,7 @@ public class BootTests
 		Assert.Equal(10, copies.Distinct().Count());
 		Assert.All(copies, c => Assert.Equal("Nuke", c.name));
 		Assert.Same(copies[0], pool.GetUnit("Nuke"));
+		Assert.Same(copies[1], pool.GetUnit("Nuke"));
 
 		Object.DestroyImmediate(copies[0].gameObject);
 		ParticleSystem replaced = pool.GetUnit("Nuke");

@@ -66,18 +66,29 @@ public class CityTests
 	}
 
 	[Fact]
-	public void ASideAlreadyTakenStaysClosed()
+	public void ASideTakenByABlockStaysClosedAndAResetIntersectionTakesASideBlockOrAnExitAgain()
 	{
 		City("Stage1");
 		CityBlock block = Block(1);
-		GameObject.Find("Obstacle").transform.position = block.transform.position + Vector3.right * 188f;
+		// Probes with colliders of their own; only the block standing on the east closes a side.
+		foreach (PathCollider probe in block.pathChecker.GetComponentsInChildren<PathCollider>()) probe.gameObject.AddComponent<SphereCollider>();
+		CityObjects.CityObjectsPool.instance.GetObjectType(CityObjects.ObjectType.CenterBlock).transform.position = block.transform.position + Vector3.right * 188f;
 
 		BlockFactory.Instance.OpenExitPaths(block);
 		Engine.Frame();
 
 		Assert.Equal(new[] { ExitDirection.North, ExitDirection.West }, block.exitDirections.Keys);
-		Assert.Equal("SideBlock", block.interSections[(int)ExitDirection.East].prefab.name);
-		Assert.Null(block.interSections[(int)ExitDirection.East].exit);
+		InterSectionController east = block.interSections[(int)ExitDirection.East];
+		Assert.Equal("SideBlock", east.prefab.name);
+		Assert.Null(east.exit);
+
+		// Reset hides the pieces and leaves them here as children.
+		east.Reset();
+		east.PutRemainingBlocks();
+		Assert.True(east.prefab.activeSelf);
+		east.Reset();
+		east.OpenExit();
+		Assert.True(east.exit.activeSelf);
 	}
 
 	static bool[] Active() { return CityManager.Instance.blockList.Select(b => b.gameObject.activeSelf).ToArray(); }
@@ -141,28 +152,35 @@ public class CityTests
 	}
 
 	[Fact]
-	public void EndlessRecyclingMovesTheOldestBlockOntoTheNewestAndKeepsTheCurrentOne()
+	public void EndlessRecyclingMovesTheLeastRecentlyEnteredBlockOnceOntoTheEnteredOneAndUnhooksIt()
 	{
 		City("Stage5");
-		CityBlock oldest = Block(0), firstChild = Block(1), current = Block(2), newest = Block(3);
+		CityBlock root = Block(0), current = Block(2), oldest = Block(3);
 
 		Drive(0f, 188f);
 		Drive(0f, 0f);
 		Drive(0f, -188f);
 
-		Assert.Equal(newest.transform.position + Sides[(int)newest.exitDirections.Keys.Last()] * 188f, oldest.transform.position);
-		Assert.Same(newest, oldest.parentBlock);
-		Assert.Equal("SideBlock", firstChild.interSections[firstChild.entranceIndex].prefab.name);
+		// Block 3, never entered, goes on the first exit of block 2, where the car is.
+		Assert.Equal(current.transform.position + Sides[(int)current.exitDirections.Keys.First()] * 188f, oldest.transform.position);
+		Assert.Same(current, oldest.parentBlock);
+		Assert.Equal(new[] { oldest }, current.childBlocks);
+		Assert.DoesNotContain(oldest, root.childBlocks);
 		Assert.Equal(oldest.transform.position, oldest.transform.Find("LootPattern").position);
 		Assert.Same(current, CityManager.Instance.currentBlock);
 		Assert.Equal(new Vector3(0f, 0f, -188f), current.transform.position);
 
-		// On to the fourth recycle; the second recycled block is a leaf.
-		for (float x = 188f; x < 700f; x += 188f)
+		// On to the fifth recycle; the third one moves the base block, which leaves its children behind.
+		for (int i = 0; i < 4; i++)
 		{
 			CityBlock[] byAge = CityManager.Instance.blockList.OrderBy(b => b.poolPriority).ToArray();
-			Drive(x, 0f);
-			Assert.Equal(byAge.Last().transform.position + Sides[(int)byAge.Last().exitDirections.Keys.Last()] * 188f, byAge[0].transform.position);
+			CityBlock ahead = CityManager.Instance.currentBlock.childBlocks[0];
+			CityBlock[] left = byAge[0].childBlocks.ToArray();
+			Drive(ahead.transform.position.x, ahead.transform.position.z);
+			Assert.Equal(ahead.transform.position + Sides[(int)ahead.exitDirections.Keys.First()] * 188f, byAge[0].transform.position);
+			Assert.Equal(new[] { byAge[0] }, ahead.childBlocks);
+			Assert.Empty(byAge[0].childBlocks);
+			Assert.All(left, c => Assert.Equal("SideBlock", c.interSections[c.entranceIndex].prefab.name));
 		}
 		Assert.Empty(Engine.Errors);
 	}

@@ -73,10 +73,10 @@ namespace CityObjects {
 		public bool isCollected = true;
 
 		/// <summary>
-		/// Pools are added on every enable. Because Dictionary.Add throws on a duplicate key, a
-		/// second enable fails on key 0.
+		/// Pools are added on the first enable only; a later enable keeps them and their containers.
 		/// </summary>
 		void OnEnable() {
+			if (pools.Count > 0) return;
 			for (int i = 0; i < objectType.Length; ++i) {
 				CityPrefabPool pool = new CityPrefabPool(DerivePrefab(i), blockLimits[i], transform, objectType[i].ToString());
 				pools.Add(i, pool);
