@@ -162,55 +162,48 @@ public class CityManager : MonoBehaviour
 	/// </summary>
 	private void SetupAstarGrid()
 	{
-		// These names do not match their use: maxX tracks the smallest x, posMaxX the largest x,
-		// maxZ the largest z, and posMaxZ the smallest z. All four start at 0, so the origin is
-		// always inside the bounds.
-		float maxX = 0;
+		// All four bounds start at 0, so the origin is always inside them.
+		float minX = 0;
 		float maxZ = 0;
-		float posMaxX = 0;
-		float posMaxZ = 0;
-
-		Vector3 newCenter = Vector3.zero;
+		float maxX = 0;
+		float minZ = 0;
 
 		for(int i = 0; i < blockList.Count; i++)
 		{
 			GameObject block = blockList[i].gameObject;
-			newCenter += block.transform.position;
-			if(block.transform.position.x < maxX)
+			if(block.transform.position.x < minX)
+			{
+				minX = block.transform.position.x;
+			}			
+			if(block.transform.position.x > maxX)
 			{
 				maxX = block.transform.position.x;
-			}			
-			if(block.transform.position.x > posMaxX)
-			{
-				posMaxX = block.transform.position.x;
 			}
 			if(block.transform.position.z > maxZ)
 			{
 				maxZ = block.transform.position.z;
 			}
-			if(block.transform.position.z < posMaxZ)
+			if(block.transform.position.z < minZ)
 			{
-				posMaxZ = block.transform.position.z;
+				minZ = block.transform.position.z;
 			}
 		}
 
-		newCenter /= blockList.Count;
-
-		Vector3 newNewCenter;
+		Vector3 center;
 		// The centre is halfway between the smallest and the largest position on each axis.
-		newNewCenter.x = (posMaxX + maxX) * 0.5f;
-		newNewCenter.y = -1;
-		newNewCenter.z = (posMaxZ + maxZ) * 0.5f;
-		aStar.astarData.gridGraph.center = newNewCenter;
+		center.x = (maxX + minX) * 0.5f;
+		center.y = -1;
+		center.z = (minZ + maxZ) * 0.5f;
+		aStar.astarData.gridGraph.center = center;
 
-		posMaxX -= maxX;
-		posMaxX /= 190;
-		posMaxX++;
+		maxX -= minX;
+		maxX /= 190;
+		maxX++;
 
-		aStar.astarData.gridGraph.width = (int)(posMaxX * 20);
+		aStar.astarData.gridGraph.width = (int)(maxX * 20);
 
 		// The difference is negative here, so Abs makes it a positive block count.
-		maxZ = posMaxZ - maxZ;
+		maxZ = minZ - maxZ;
 		maxZ /= 190;
 		maxZ = Mathf.Abs(maxZ);
 		maxZ++;
@@ -294,7 +287,7 @@ public class CityManager : MonoBehaviour
 				//Set this transform up with the old block so we reference it later
 				newBlock.parentBlock = oldBlock;
 				//Set the new blocks position
-				newBlock.transform.localPosition = GetPathPosition(oldBlock.blockSize, oldBlock.transform.localPosition, pair.Key);
+				newBlock.transform.localPosition = position;
 
 				// Missions are placed before listeners are wired, so the mission enter and exit
 				// handlers are attached ahead of playerEnteredBlock.
@@ -339,39 +332,36 @@ public class CityManager : MonoBehaviour
 			//Get the position of where we'll generate the next block depending on the exit
 			Vector3 position =  GetPathPosition(oldBlock.blockSize, oldBlock.transform.localPosition, pair.Key);
 
-			int blockArray = 1;
-
 			totalGeneratedBlocks++;
 
-			CityBlock newBlock = childBlock;
 			childBlock.entranceDirection = BlockFactory.Instance.GetOppositeDirection(pair.Key);
 
-			newBlock.name = "block_" + totalGeneratedBlocks;
+			childBlock.name = "block_" + totalGeneratedBlocks;
 			blockPriorityOrder++;
-			newBlock.entranceIndex = pair.Value;
+			childBlock.entranceIndex = pair.Value;
 
-			newBlock.poolPriority = blockPriorityOrder;
+			childBlock.poolPriority = blockPriorityOrder;
 			//Set the parent of this block to be a child of the CityManager
-			newBlock.transform.parent = transform;
+			childBlock.transform.parent = transform;
 			//Set this transform up with the old block so we reference it later
-			newBlock.parentBlock = oldBlock;
+			childBlock.parentBlock = oldBlock;
 			//Set the new blocks position
-			newBlock.transform.localPosition = GetPathPosition(oldBlock.blockSize, oldBlock.transform.localPosition, pair.Key);
+			childBlock.transform.localPosition = position;
 
 			//Now that it's generated, open the entrance for it
-			newBlock.OpenBlockEntrance();
+			childBlock.OpenBlockEntrance();
 
 			//Add a listener so we know when the player enters
 			//a new block and we can build more off of that block
-			newBlock.playerEnteredBlock += new PlayerEnteredBlock(OnPlayerEnteredBlock);
-			newBlock.hasTraversed = false;
+			childBlock.playerEnteredBlock += new PlayerEnteredBlock(OnPlayerEnteredBlock);
+			childBlock.hasTraversed = false;
 
-			newBlock.PlaceLootPattern();
+			childBlock.PlaceLootPattern();
 			//add it to the old blocks child list
-			oldBlock.childBlocks.Add (newBlock);
+			oldBlock.childBlocks.Add (childBlock);
 
 			//Open the exits on the new blocks so we can keep building
-			StartCoroutine(OpenExits(newBlock));
+			StartCoroutine(OpenExits(childBlock));
 			break;
 		}
 	}

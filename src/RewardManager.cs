@@ -87,22 +87,19 @@ public class RewardManager : MonoBehaviour
 		List<string> textLabels = new List<string> ();
 		
 		for(int i=0; i<rewardsCount; i++){
-			RewardData rData = null;
-			
 			UnlockablesType type = GetRandomType ();
 	
 			// Creates a list of rewards of the selected type
+			List<RewardData> typeRewards = rewards.RewardList.Where( d => d.UnlockablesType == type).ToList();
 			// Selects a random reward in that list
-			RewardData selectedReward = rewards.RewardList.Where( d => d.UnlockablesType == type).ToList()[ Random.Range( 0, rewards.RewardList.Where( d => d.UnlockablesType == type).ToList().Count)];
-			rData = selectedReward;
+			RewardData rData = typeRewards[ Random.Range( 0, typeRewards.Count)];
 			
 			List<string> curUnlockedList = GetUnlockedList (rData);
 			string label = null;
 			
 			if (!curUnlockedList.Contains (rData.Name)) {
 				rData.isNew = true;
-				if(rData.isNew)
-					Debug.Log(rData.Name +"   "+ rData.isNew.ToString());
+				Debug.Log(rData.Name +"   "+ rData.isNew.ToString());
 				
 				// Outside MainMenu the unlock waits in newUnlockedRewards until
 				// SetNewLockedRewards runs. In MainMenu it is also kept there.
@@ -207,10 +204,10 @@ public class RewardManager : MonoBehaviour
 
 	public void PlayBGM ()
 	{
-		AudioSource ass=static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/rewards_bgm");
-	if (ass != null)
+		AudioSource bgmSource=static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/rewards_bgm");
+	if (bgmSource != null)
 		{
-			if(!ass.isPlaying)
+			if(!bgmSource.isPlaying)
 			{
 				static_audiomanager.getInstance.StopClips();
 				static_audiomanager.getInstance.PlayMusic("AudioBGM/rewards_bgm", true);
@@ -275,7 +272,6 @@ public class RewardManager : MonoBehaviour
 	/// </summary>
 	private void Upgrade(string objName,UnlockablesType uType){
 		
-		float upgradeValue = 0f;
 		UpgradeText = objName;
 		
 		switch (uType) {
