@@ -123,7 +123,7 @@ public abstract class AbstractPool<T> : MonoBehaviour {
 	/// </summary>
 	protected virtual GameObject Spawned(GameObject prefab)
 	{
-		GameObject g = Instantiate(prefab) as GameObject;
+		GameObject g = Instantiate(prefab);
 		g.name = prefab.name;
 		PoolObject(g);
 		return g;
@@ -183,43 +183,43 @@ public abstract class AbstractPool<T> : MonoBehaviour {
 		// Picks any child still parked in the container, so the result may come from any prefab.
 		// With no parked child, it either fetches by name from a random prefab, or parks a new
 		// copy first so the retry finds a child.
-		T type = default(T);
+		T unit = default(T);
 		int rand = Random.Range(0, prefabs.Length);
 		if (container.transform.childCount > 0)
 		{
 			int randChild = Random.Range(0, container.transform.childCount);
 
 			Transform child = container.transform.GetChild(randChild);
-			type = child.GetComponent<T>();
+			unit = child.GetComponent<T>();
 		}
 		else
 		{
 			if (hardPool)
 			{
-				type = GetUnit(prefabs[rand].name);
+				unit = GetUnit(prefabs[rand].name);
 			}
 			else
 			{
 				pooledObjects[rand].Add(new Unit<T>(Spawned(prefabs[rand])));
-				type = GetRandomUnit(true);
+				unit = GetRandomUnit(true);
 			}
 		}
 		
 		// GetComponent gives null when the child lacks T; the code then falls back to a name
 		// lookup.
-		if (isMissing(type))
+		if (isMissing(unit))
 		{
 			Debug.LogWarning("Missing Object " + prefabs[rand].name + ", Pooled hard");
-			type = GetUnit(prefabs[rand].name);
+			unit = GetUnit(prefabs[rand].name);
 		}
-		return type;
+		return unit;
 	}
 
 	public T GetUnit(string name, bool hardPool = true)
 	{
 		// Uses the first pool whose first entry's name contains the given name, so "Bullet" would
 		// also match "BulletBig"; prefab order decides.
-		T type = default(T);
+		T unit = default(T);
 		for (int i = 0; i < pooledObjects.Length; i++)
 		{
 			if (pooledObjects[i][0].name.Contains(name))
@@ -229,7 +229,7 @@ public abstract class AbstractPool<T> : MonoBehaviour {
 				// call 11 returns entry 0 and sets the count to 1, so call 12 returns entry 1.
 				for (int j = 0; j < pooledObjects[i].Count; j++)
 				{
-					//stopsations with missing units
+					//replaces missing units
 					if(isMissing(pooledObjects[i][j]))
 					{
 						 pooledObjects[i][j] = new Unit<T>(Spawned(prefabs[i]));
@@ -239,27 +239,27 @@ public abstract class AbstractPool<T> : MonoBehaviour {
 					if (pooledObjects[i][j].priority > maxBuffer)
 					{
 						pooledObjects[i][j].priority = 1;
-						type = pooledObjects[i][j].component;
+						unit = pooledObjects[i][j].component;
 						// Without hard pooling, every call spawns and returns a new copy, so the
 						// list grows.
 						if (!hardPool)
 						{
 							pooledObjects[i].Add(new Unit<T>(Spawned(prefabs[i])));
-							type = pooledObjects[i][pooledObjects[i].Count-1].component;
+							unit = pooledObjects[i][pooledObjects[i].Count-1].component;
 						}
 					}
 					//uses soft pooling if no object available
 					else if (!hardPool)
 					{
 						pooledObjects[i].Add(new Unit<T>(Spawned(prefabs[i])));
-						type = pooledObjects[i][pooledObjects[i].Count-1].component;
+						unit = pooledObjects[i][pooledObjects[i].Count-1].component;
 					}
 					//hardpooling from existing pool
 					else
 					{
 						// Hard pooling rotates through entries in turn, whether or not they are in
 						// use.
-						type = pooledObjects[i][pooledObjects[i][j].priority -1].component;
+						unit = pooledObjects[i][pooledObjects[i][j].priority -1].component;
 					}
 
 					break;
@@ -268,12 +268,12 @@ public abstract class AbstractPool<T> : MonoBehaviour {
 			}
 		}
 
-		return type;
+		return unit;
 	}
 
-	private bool isMissing(T type)
+	private bool isMissing(T component)
 	{
-		return EqualityComparer<T>.Default.Equals(type, default(T)) || type == null;
+		return EqualityComparer<T>.Default.Equals(component, default(T)) || component == null;
 	}
 
 	private bool isMissing(Unit<T> unit)

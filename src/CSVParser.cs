@@ -53,13 +53,13 @@ public class CSVParser
 					
 					propValue = "[";
 					
-					for (int i2 = 0; i2 < stringArray.Length; i2++) {
-						string text2 = stringArray [i2].Replace ("{", string.Empty).Trim ();
-						text2 = text2.Replace ("}", string.Empty).Trim ();
+					for (int k = 0; k < stringArray.Length; k++) {
+						string item = stringArray [k].Replace ("{", string.Empty).Trim ();
+						item = item.Replace ("}", string.Empty).Trim ();
 						
-						propValue += "\"" + text2 + "\"";
+						propValue += "\"" + item + "\"";
 						
-						if (i2 + 1 < stringArray.Length) {
+						if (k + 1 < stringArray.Length) {
 							propValue += ",";
 						}
 					}
@@ -89,12 +89,8 @@ public class CSVParser
 			strJson += "]}";
 		}
 		
-		T objects = default(T);
-		
 		JsonReader reader = new JsonReader (strJson);
-		objects = JsonMapper.ToObject<T> (reader);
-		
-		return objects;
+		return JsonMapper.ToObject<T> (reader);
 	}
 	
 	static List<string> csvFieldsStringList = new List<string> (){ "Name", "ID", "MissionType", "Category", "StageType", "TipText", "Title",  "Icon"};

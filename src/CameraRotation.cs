@@ -52,7 +52,7 @@ public class CameraRotation : MonoBehaviour
  private void LateUpdate()
  {
   if (isDefaultRotation)
-   transform.RotateAround(pivotTransform.position, Vector3.up, rotationSpeed * 1 * Time.deltaTime);
+   transform.RotateAround(pivotTransform.position, Vector3.up, rotationSpeed * Time.deltaTime);
 
   if (manualRotate)
   {
@@ -91,22 +91,18 @@ public class CameraRotation : MonoBehaviour
 
  void OnBeginManualRotate()
  {
-  Vector3 computedWorldPos = Vector3.zero;
-
   if (!ClickedUI())
   {
    isDefaultRotation = false;
    manualRotate = true;
    
   }
-  else return;
-
  }
 
  void RotateManually()
  {
-  float axis2Move = 0.0f;
-  float axis3Move = 0.0f;
+  float yMove = 0.0f;
+  float xMove = 0.0f;
 
   if (Input.touchCount > 0)
   {
@@ -117,17 +113,17 @@ public class CameraRotation : MonoBehaviour
    {
     case TouchPhase.Ended:
      {
-      axis2Move = touchDeltaPosition.y * 3;
-      axis3Move = touchDeltaPosition.x * computedScreen.x; 
+      yMove = touchDeltaPosition.y * 3;
+      xMove = touchDeltaPosition.x * computedScreen.x; 
       break;
      }
 
     default:
      {
-      axis2Move = touchDeltaPosition.y * 3;
+      yMove = touchDeltaPosition.y * 3;
       // A touch that has stopped moving sideways brakes the spin faster than the time-based decay.
       if (touchDeltaPosition.x != 0)
-        axis3Move = touchDeltaPosition.x * computedScreen.x;
+        xMove = touchDeltaPosition.x * computedScreen.x;
       else
         xSmooth = Mathf.Lerp(xSmooth, 0, 0.2f);
       break;
@@ -135,8 +131,8 @@ public class CameraRotation : MonoBehaviour
    }
   }
 
-  ySmooth += axis2Move;
-  xSmooth += axis3Move;
+  ySmooth += yMove;
+  xSmooth += xMove;
   xSmooth = Mathf.Clamp(xSmooth, -70, 70);
 
   // Height is kept between 2 and 10 world units, reached gradually by the Lerp below.

@@ -51,15 +51,14 @@ public class InfoIconText : MonoBehaviour
     public void SetInfoIcon(string description, string iconName, string subText)
     {
         // Empty description and icon leave the banner unchanged. Otherwise the description must
-        // hold at least two space-separated words, or x[1] throws.
+        // hold at least two space-separated words, or words[1] throws.
         if (description == string.Empty && iconName == string.Empty)
         {
             return;
         }
-        string s = description;
-        string[] x = s.Split(' ');
-        leftText.text = x[0];
-        rightText.text = x[1];
+        string[] words = description.Split(' ');
+        leftText.text = words[0];
+        rightText.text = words[1];
         this.subText.text = subText;
 
         ColorizePanel(iconName);

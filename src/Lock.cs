@@ -12,26 +12,26 @@ public class Lock : MonoBehaviour {
 	/// </summary>
 	public void Initialize(){
 		renderers = gameObject.GetComponentsInChildren<LockRenderer> ();
-		LockRenderer prefab;
+		LockRenderer lockRenderer;
 
 		for (int i = 0; i < renderers.Length; i++) {
-			prefab = renderers[i];
-			string name = prefab.gameObject.name;
-			prefab.Initialize ();
+			lockRenderer = renderers[i];
+			string name = lockRenderer.gameObject.name;
+			lockRenderer.Initialize ();
 
 			if (!LockManager.IsUnlocked (name, type)) {
-				prefab.Lock (lockMaterial);
+				lockRenderer.Lock (lockMaterial);
 			}
 		}
 	}
 
 	public void Unlock(string name){
-		foreach (LockRenderer prefab in renderers) {
-			string objName = prefab.gameObject.name.Trim();
+		foreach (LockRenderer lockRenderer in renderers) {
+			string objName = lockRenderer.gameObject.name.Trim();
 
 			// Names are compared trimmed; only the first match is unlocked.
 			if (objName == name.Trim ()) {
-				prefab.Unlock ();
+				lockRenderer.Unlock ();
 				break;
 			}
 		}

@@ -74,8 +74,8 @@ public class ScrollSnap : MonoBehaviour
 	void LerpToButton(int position)
 	{
 		// Lerp the scroll panel
-		float newX = Mathf.Lerp(panel.anchoredPosition.y, position, Time.deltaTime * 15);
-		Vector2 newPosition = new Vector2(panel.anchoredPosition.x, newX);
+		float newY = Mathf.Lerp(panel.anchoredPosition.y, position, Time.deltaTime * 15);
+		Vector2 newPosition = new Vector2(panel.anchoredPosition.x, newY);
 		
 		panel.anchoredPosition = newPosition;
 	}

@@ -16,7 +16,7 @@ public class SpawnPoint : MonoBehaviour
     private bool forceSpawn;
     public Queue zombieQueue = new Queue();
 
-    private BaseZombie zombieTransformHolder;
+    private BaseZombie zombie;
     public float spawnDelay = 1f;
     // Use this for initialization
     void Start () {
@@ -70,13 +70,13 @@ public class SpawnPoint : MonoBehaviour
     {
         while (zombieQueue.Count > 0) 
         {
-            zombieTransformHolder = zombieQueue.Dequeue() as BaseZombie;
-            if(zombieTransformHolder == null)
+            zombie = zombieQueue.Dequeue() as BaseZombie;
+            if(zombie == null)
             {
                 continue;
             }
-            zombieTransformHolder.isQueued = false;
-            CityManager.Instance.currentBlock.RespawnZombie(zombieTransformHolder);
+            zombie.isQueued = false;
+            CityManager.Instance.currentBlock.RespawnZombie(zombie);
         }
         zombieQueue.Clear();
     }
@@ -86,18 +86,18 @@ public class SpawnPoint : MonoBehaviour
         if(zombieQueue.Count > 0 &&
             canSpawn == true)
         {
-            zombieTransformHolder = zombieQueue.Dequeue() as BaseZombie;
+            zombie = zombieQueue.Dequeue() as BaseZombie;
             
-            if(zombieTransformHolder == null)
+            if(zombie == null)
             {
                 // A zombie destroyed while queued is dropped, and the next one is tried at once.
                 StartCoroutine("Spawner");
                 yield break;
             }
 
-            zombieTransformHolder.transform.position = transform.position;
-            zombieTransformHolder.isQueued = false;
-            zombieTransformHolder.ToggleComponents(true);
+            zombie.transform.position = transform.position;
+            zombie.isQueued = false;
+            zombie.ToggleComponents(true);
             if(zombieSpawned != null)
             {
                 zombieSpawned();

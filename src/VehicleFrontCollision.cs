@@ -57,9 +57,9 @@ public class VehicleFrontCollision : MonoBehaviour
                 // The direction is not normalized, so the threshold is half a unit along forward.
                 // An enemy 3 units straight behind gives −3 and is ignored; one beside the car
                 // gives 0 and counts.
-                float angle = Vector3.Dot(direction, transform.forward);
+                float forwardDistance = Vector3.Dot(direction, transform.forward);
 
-                if (angle > -0.5f)
+                if (forwardDistance > -0.5f)
                 {
                     OnEnemyHit(col.gameObject);
                     
