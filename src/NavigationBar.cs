@@ -69,7 +69,7 @@ public class NavigationBar : MonoBehaviour
     public void OnClickHead()
     {
         var data = PlayerPrefsManager.Instance.PlayerData;
-        static_audiomanager.getInstance.PlaySound("AudioSFX/button_1", base.transform, true, false);
+        static_audiomanager.getInstance.PlaySound("AudioSFX/button_1", transform, true, false);
         if (data.CurrencyData.Coins >= 100)
         {
             OnCameraManager.instance.ShowOnCameraCanvas(true);
@@ -77,7 +77,7 @@ public class NavigationBar : MonoBehaviour
         }
     }
 
-    void OnClickReward(string sc)
+    void OnClickReward(string sceneName)
     {
         TransitionManager.instance.onSceneFinishLoad -= OnClickReward;
         RewardManager.Instance.RewardCount = 1;
@@ -85,7 +85,7 @@ public class NavigationBar : MonoBehaviour
 
     public void OnClickBack()
     {
-        static_audiomanager.getInstance.PlaySound("AudioSFX/button_1", base.transform, false, false);
+        static_audiomanager.getInstance.PlaySound("AudioSFX/button_1", transform, false, false);
         // While the camera canvas is open, back closes it and restarts the scene's music if it
         // stopped, instead of navigating.
         if (OnCameraManager.instance.isActive)
@@ -105,7 +105,7 @@ public class NavigationBar : MonoBehaviour
 
         // In the main menu, back switches the camera setup only if the holder is active; elsewhere
         // it loads MainMenu.
-        if ((Application.loadedLevelName == "MainMenu"))
+        if (Application.loadedLevelName == "MainMenu")
         {
 			if(CameraHolder.instance.gameObject.activeSelf)
 		        CameraHolder.instance.SwitchSetup(true);

@@ -40,7 +40,7 @@ public class StageArea : MonoBehaviour
 	/// </summary>
 	public StageButton InstantiateButton(int i)
 	{
-		GameObject buttonObject = (GameObject)Instantiate(stageButtonPrefab);
+		GameObject buttonObject = Instantiate(stageButtonPrefab);
 		buttonObject.name = StageSelectManager.Instance.StageDataManager.StageList[i].Name;
 		buttonObject.transform.SetParent(buttonsParent, false);
 		buttonObject.transform.localPosition = buttonSpacing * i;
@@ -67,9 +67,9 @@ public class StageArea : MonoBehaviour
 		playerMarker.position = GetStagePosition(i);
 	}
 
-	public void OnClickStage(string name)
+	public void OnClickStage(string stageName)
 	{
-		int index = stageButtons.FindIndex(x => x.gameObject.name == name);
+		int index = stageButtons.FindIndex(x => x.gameObject.name == stageName);
 		StartCoroutine(MovePlayer(GetStagePosition(index)));
 		areaButton.gameObject.SetActive(true);
 	}

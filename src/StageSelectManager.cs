@@ -61,9 +61,9 @@ public class StageSelectManager : MonoBehaviour {
 	/// </summary>
 	private void PlayBGM () {
 
-		AudioSource audiorc = static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/mainmenu");
-		if (audiorc != null) {
-			if (!audiorc.isPlaying) static_audiomanager.getInstance.PlayMusic("AudioBGM/mainmenu",true);
+		AudioSource menuMusic = static_audiomanager.getInstance.GetAudioSourceFromClipsDictionary("AudioBGM/mainmenu");
+		if (menuMusic != null) {
+			if (!menuMusic.isPlaying) static_audiomanager.getInstance.PlayMusic("AudioBGM/mainmenu",true);
 		} else {
 			static_audiomanager.getInstance.ClearCache();
 			static_audiomanager.getInstance.StopClips();
@@ -140,8 +140,8 @@ public class StageSelectManager : MonoBehaviour {
 			// completed.
 			currentStage = (stageData.IsCompleted) ? i : currentStage;
 
-				// A stage stays playable up to one past the next stage; with none completed,
-				// stages 1 and 2 are open and from stage 3 on they are disabled.
+				// A stage stays playable up to the one after the last completed stage; with none
+				// completed, only stage 1 is open.
 				if (i - 1 > currentStage && !isUnlockAll) {
 					stageButtons [i].DisableButton ();
 				}
@@ -179,15 +179,14 @@ public class StageSelectManager : MonoBehaviour {
 	}
 
 	void PreloadAudio () {
-		static_audiomanager staudiomanager = static_audiomanager.getInstance;
-		staudiomanager.LoadAudioClips (new string[] {
+		static_audiomanager audioManager = static_audiomanager.getInstance;
+		audioManager.LoadAudioClips (new string[] {
 			"AudioBGM/mainmenu"
 		}, AudioClipType.BGM);
 
-		staudiomanager.LoadAudioClips (new string[] {
+		audioManager.LoadAudioClips (new string[] {
 			"AudioSFX/button_vehicle",
 			"AudioSFX/button_weapon",
-			"AudioSFX/button_1",
 			"AudioSFX/button_1",
 			"AudioSFX/car_rev2"
 		}, AudioClipType.SFX);

@@ -22,8 +22,8 @@ namespace S3_Particles
 		{
 			get{
 				// A destroyed camera tests false, so it triggers a fresh lookup.
-				_camera2D = ( _camera2D && _camera2D.gameObject ) ? _camera2D : SetCamera2D() ;
-				if( _camera2D && !_camera2D.gameObject.activeInHierarchy ) { _camera2D = SetCamera2D(); }
+				_camera2D = ( _camera2D && _camera2D.gameObject ) ? _camera2D : FindCamera2D() ;
+				if( _camera2D && !_camera2D.gameObject.activeInHierarchy ) { _camera2D = FindCamera2D(); }
 				return _camera2D;
 			}
 			set
@@ -94,13 +94,12 @@ namespace S3_Particles
 		}
 		
 		//카메라 캐널라이즈
-		private Camera SetCamera2D(){
+		private Camera FindCamera2D(){
 			Camera[] cams = Object.FindObjectsOfType<Camera>();
 			Camera cam = Camera.main;
 			// The last camera tagged QuadCam wins, and with none Camera.main is kept.
 			for ( int i = 0; i < cams.Length; i++ ) { cam = cams[i].CompareTag( "QuadCam" ) ? cams[i] : cam; }
-			Camera cam2D = ( cam == null ) ? Camera.main : cam;
-			return cam2D;
+			return ( cam == null ) ? Camera.main : cam;
 		}
 		
 	}

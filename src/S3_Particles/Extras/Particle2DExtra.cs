@@ -27,7 +27,7 @@ namespace S3_Particles.Extras
 		public void PlayOnNGUI( string name, Vector3 worldPosition, Camera nguiCamera, bool isCameraChild = false ){
 			if( _uiCamera == null ){return;}
 			Vector3 mViewportPos = _uiCamera.WorldToViewportPoint( worldPosition );
-			// 50000/1000 is integer 50, added to the depth from _uiCamera; x and y stay viewport
+			// Vector3.forward * 50000/1000 adds 50 to the depth from _uiCamera; x and y stay viewport
 			// fractions.
 			Vector3 pos = nguiCamera.ViewportToWorldPoint( mViewportPos + Vector3.forward * 50000/1000 );
 			ParticleSystem particle = particleManager.SetParticle( particleManager.GetParticle( name ), pos, Quaternion.identity, null );
