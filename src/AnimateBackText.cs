@@ -23,7 +23,6 @@ public class AnimateBackText : MonoBehaviour {
 
     IEnumerator Animated()
     {
-        int i = 0;
         while (gameObject.activeSelf)
         {
             float alpha = Mathf.Lerp(0.5f, 1, Mathf.Abs(Mathf.Sin(Time.realtimeSinceStartup * _speed)));

@@ -176,7 +176,7 @@ public class CarManager : MonoBehaviour
         /* For Camera Manipulations */
         CarCameraTarget cct = VehicleCommonObjects.Instance.CameraPivot;
 
-        // Getting the main camera for Camera Effects purposes
+        // The camera effects follow the current car
         CameraEffects.GetInstance.target = CurrentCar.transform;
 
         // Setting the target of the Camera Controller script as the CarCameraTarget,
@@ -193,7 +193,7 @@ public class CarManager : MonoBehaviour
     void Update()
     {
         if (updateTimer)
-            stageTimer += 1f * Time.deltaTime;
+            stageTimer += Time.deltaTime;
 
 
         // Releasing the H key completes the stage at once.
@@ -206,8 +206,7 @@ public class CarManager : MonoBehaviour
     /// </summary>
     public void SetWeaponType(string weaponName)
     {
-        DamageType wp = (DamageType)System.Enum.Parse(typeof(DamageType), weaponName);
-        weaponType = wp;
+        weaponType = (DamageType)System.Enum.Parse(typeof(DamageType), weaponName);
     }
 
     public void SetSideWeaponType(string weaponName)
@@ -217,8 +216,7 @@ public class CarManager : MonoBehaviour
         if (weaponName == null) return;
 
 
-        SideWeaponType wp = (SideWeaponType)System.Enum.Parse(typeof(SideWeaponType), weaponName);
-        sideWeaponType = wp;
+        sideWeaponType = (SideWeaponType)System.Enum.Parse(typeof(SideWeaponType), weaponName);
     }
 
     /// <summary>
@@ -226,8 +224,7 @@ public class CarManager : MonoBehaviour
     /// </summary>
     public void SetWheelWeaponType(string weaponName)
     {
-        WheelWeaponType wp = (WheelWeaponType)System.Enum.Parse(typeof(WheelWeaponType), weaponName);
-        wheelWeaponType = wp;
+        wheelWeaponType = (WheelWeaponType)System.Enum.Parse(typeof(WheelWeaponType), weaponName);
     }
 
     /// <summary>

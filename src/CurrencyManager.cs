@@ -37,7 +37,7 @@ public class CurrencyManager
 			break;
 			
 		case CurrencyType.Diamonds:
-			amount = amount = PlayerPrefsManager.Instance.PlayerData.CurrencyData.Diamonds;
+			amount = PlayerPrefsManager.Instance.PlayerData.CurrencyData.Diamonds;
 			break;
 		
 		

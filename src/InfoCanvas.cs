@@ -184,7 +184,6 @@ public class InfoCanvas : MonoBehaviour
     IEnumerator SetActiveIEnum(bool value, float duration)
     {
         float t = 0f;
-        float from = (value) ? 0 : 1;
         float to = (value) ? 1 : 0;
         Color c = infoText.color;
         Color tc = new Color(c.r, c.g, c.b, to);

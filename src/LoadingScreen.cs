@@ -116,7 +116,7 @@ public class LoadingScreen : MonoBehaviour
 
     IEnumerator LoadScene(string sceneName)
     {
-        AsyncOperation async = Application.LoadLevelAsync(sceneName);
+        Application.LoadLevelAsync(sceneName);
 
         yield return null;
     }

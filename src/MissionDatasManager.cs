@@ -22,8 +22,7 @@ public class MissionDatasManager
 	/// Keeps table order, not the order of missionIDs; IDs with no matching mission are skipped.
 	/// </summary>
 	public List<MissionsData> GetAllMissionsByStage ( List<string> missionIDs) {
-		List<MissionsData> result = MissionDatas.Where (x => missionIDs.Contains (x.ID)).ToList ();
-		return result;
+		return MissionDatas.Where (x => missionIDs.Contains (x.ID)).ToList ();
 	}
 }
 

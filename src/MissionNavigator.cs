@@ -160,8 +160,6 @@ public class MissionNavigator : MonoBehaviour
             // Only the yaw is kept, so the arrow stays flat.
             transform.eulerAngles = new Vector3(0, finalDirection.eulerAngles.y, 0);
 
-            float distance = Mathf.Clamp01(boxDistance / (minDetectDistance * 10));
-
             if (!directionEmitter.gameObject.activeSelf)
             {
                 goalEmitter.gameObject.SetActive(false);

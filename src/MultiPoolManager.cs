@@ -118,9 +118,9 @@ public class MultiPoolManager : MonoBehaviour
 		CityObjects.CityObjectsPool cityPools = CityObjects.CityObjectsPool.instance;
 		if (cityPools != null)
 		{
-			for (int i = 0; i < CityObjects.CityObjectsPool.instance.pools.Count; i++)
+			for (int i = 0; i < cityPools.pools.Count; i++)
 			{
-				CityObjects.CityObjectsPool.instance.pools[i].RefillMissingObjects();
+				cityPools.pools[i].RefillMissingObjects();
 			}
 		}
 	}
@@ -144,9 +144,9 @@ public class MultiPoolManager : MonoBehaviour
 				block.OnPool.Invoke();
 			}
 
-			for (int i = 0; i < CityObjects.CityObjectsPool.instance.pools.Count; i++)
+			for (int i = 0; i < pool.pools.Count; i++)
 			{
-				CityObjects.CityObjectsPool.instance.pools[i].PoolAll();
+				pool.pools[i].PoolAll();
 			}
 		}
 	}

@@ -62,7 +62,6 @@ public class ObstacleCar : MonoBehaviour
 	public void ResetState()
 	{
 		isDestroyed = false;
-		int _layer = LayerMask.NameToLayer("ObstacleCar");
 		if(carMaterial != null)
 		{
 			carMaterial.color = Color.white;
@@ -74,7 +73,6 @@ public class ObstacleCar : MonoBehaviour
 		// isDestroyed makes the explosion fire at most once until ResetState clears it.
 		if(!isDestroyed)
 		{
-			int _layer = LayerMask.NameToLayer("Obstacle");
 			isDestroyed = true;
 			CameraEffects.GetInstance.ShakeCamera(0.5f, new Vector3());
 			ParticleManager.instance.Play("Nuke", transform, transform);

@@ -99,8 +99,7 @@ public class PlayerPrefsManager : MonoBehaviour
 		string vehiclesUpgrade = PlayerPrefs.GetString("Vehicles_Upgrade");
 		if (!string.IsNullOrEmpty(vehiclesUpgrade))
 		{
-			VehiclesUpgrade vehUpgrade = new VehiclesUpgrade();
-			vehUpgrade = JsonMapper.ToObject<VehiclesUpgrade>(vehiclesUpgrade);
+			VehiclesUpgrade vehUpgrade = JsonMapper.ToObject<VehiclesUpgrade>(vehiclesUpgrade);
 
 			// Each upgrade is added to the table value and clamped: Speed to 0..10, Health to
 			// 0..1000, Defense to 0..1. For example, speed 8 plus upgrade 4 gives 10.
@@ -138,8 +137,7 @@ public class PlayerPrefsManager : MonoBehaviour
 		string weaponsUpgrade = PlayerPrefs.GetString("Weapons_Upgrade");
 		if (!string.IsNullOrEmpty(weaponsUpgrade))
 		{
-			WeaponUpgrade weaponUpgrade = new WeaponUpgrade();
-			weaponUpgrade = JsonMapper.ToObject<WeaponUpgrade>(weaponsUpgrade);
+			WeaponUpgrade weaponUpgrade = JsonMapper.ToObject<WeaponUpgrade>(weaponsUpgrade);
 			foreach (var upgrade in weaponUpgrade.UpgradeData)
 			{
 				WeaponStats wpnStats = WeaponData.GetWeapon(upgrade.WeaponName);
@@ -161,8 +159,7 @@ public class PlayerPrefsManager : MonoBehaviour
 		string sWeaponsUpgrade = PlayerPrefs.GetString("SideWeapons_Upgrade");
 		if (!string.IsNullOrEmpty(sWeaponsUpgrade))
 		{
-			WeaponUpgrade weaponUpgrade = new WeaponUpgrade();
-			weaponUpgrade = JsonMapper.ToObject<WeaponUpgrade>(sWeaponsUpgrade);
+			WeaponUpgrade weaponUpgrade = JsonMapper.ToObject<WeaponUpgrade>(sWeaponsUpgrade);
 			foreach (var upgrade in weaponUpgrade.UpgradeData)
 			{
 				WeaponStats wpnStats = SideWeaponsData.GetSideWeapon(upgrade.WeaponName);

@@ -42,14 +42,6 @@ public class SaturationEffect : MonoBehaviour
 
     void OnRenderImage (RenderTexture source, RenderTexture dest)
 	{
-		
-		float blurFactor = 1;
-		float aspectRatio = 1;
-		// These values are computed but never given to the material; only the Blit affects output.
-		if (isOpenGL) {
-			aspectRatio = source.width;
-			blurFactor = source.height;
-		}
 		Graphics.Blit (source, dest, GetMaterial ());
 	}
 }

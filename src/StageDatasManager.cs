@@ -18,8 +18,7 @@ public class StageDatasManager
     /// </summary>
     public StageData GetCurrentStage ()
     {
-        StageData currentStage = StageList.Where (x => !x.IsCompleted).FirstOrDefault ();
-        return currentStage; 
+        return StageList.Where (x => !x.IsCompleted).FirstOrDefault ();
 		}
 
     
@@ -28,8 +27,7 @@ public class StageDatasManager
     /// </summary>
     public StageData GetStageByName(string stageName)
     {
-        StageData stage = StageList.Where(x => x.Name == stageName).FirstOrDefault();
-        return stage;
+        return StageList.Where(x => x.Name == stageName).FirstOrDefault();
     }
 
 	public void InitializeStages () {

@@ -29,7 +29,7 @@ public class TransitionManager : MonoBehaviour {
 		// The overlay persists across scenes, so a second copy is only instantiated when none
 		// exists yet.
 		if(checker == null) {
-			canvas = ((GameObject) Instantiate(canvasPrefab)).GetComponent<OnScreenCanvas>();
+			canvas = Instantiate(canvasPrefab).GetComponent<OnScreenCanvas>();
 		} else {
 			canvas = checker;
 		}

@@ -7,6 +7,6 @@ public class WFX_Demo : MonoBehaviour
 
 	public GameObject spawnParticle()
 	{
-		return Instantiate(ParticleExamples[exampleIndex]) as GameObject;
+		return Instantiate(ParticleExamples[exampleIndex]);
 	}
 }

@@ -10,7 +10,7 @@ public class WFX_ParticleMeshBillboard : MonoBehaviour {
 	
 	void Awake () {
 		// Copies the mesh so rewriting its vertices leaves the shared asset untouched.
-		mesh = GameObject.Instantiate(GetComponent<ParticleSystemRenderer>().mesh) as Mesh;
+		mesh = GameObject.Instantiate(GetComponent<ParticleSystemRenderer>().mesh);
 		GetComponent<ParticleSystemRenderer>().mesh = mesh;
 		// Takes one copy of the original vertices as the fixed source for every later rotation.
 		vertices = new Vector3[mesh.vertices.Length];
