@@ -17,12 +17,12 @@ public static partial class Host
 		overlay.navigationBar = BuildNavigationBar(root.transform);
 
 		GameObject blocker = UI("Blocker", root.transform, typeof(Image));
-		blocker.GetComponent<RectTransform>().sizeDelta = new Vector2(1280, 720);
+		blocker.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
 		blocker.SetActive(false);
 		overlay.blocker = blocker.GetComponent<Image>();
 
 		Button screen = UI("ScreenButton", root.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
-		screen.GetComponent<RectTransform>().sizeDelta = new Vector2(1280, 720);
+		screen.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
 		screen.onClick.AddListener(overlay.ScreenClick);
 		Set(overlay, "screenButton", screen);
 		return root;

@@ -1,5 +1,4 @@
 // Prefab Prefabs/Pool/PoolMaster: the persistent pools and the city pieces' pool.
-using System;
 using UnityEngine;
 
 public static partial class Host

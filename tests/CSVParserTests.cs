@@ -14,7 +14,7 @@ public class CSVParserTests
 		Assert.Equal("Test1", first.Name);
 		Assert.Equal("Endless", first.StageType);
 		Assert.True(first.IsCompleted);
-		Assert.Equal((WeatherType)1, first.Weather);
+		Assert.Equal(WeatherType.Rain, first.Weather);
 		Assert.Equal(7, first.StageLength);
 		Assert.Equal(12.5f, first.TimeLimit);
 		Assert.Equal(new[] { "A", "B" }, first.MissionList);

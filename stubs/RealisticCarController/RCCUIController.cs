@@ -3,5 +3,4 @@ using UnityEngine;
 
 public class RCCUIController : MonoBehaviour
 {
-	public bool pressing;
 }

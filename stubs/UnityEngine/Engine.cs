@@ -556,7 +556,7 @@ namespace UnityEngine
 				}
 				foreach (Component c in cam.gameObject.components.ToArray())
 				{
-					if (c is Behaviour b && b.enableSent) Send(b, "OnRenderImage", cam.targetTexture, (RenderTexture)null);
+					if (c is Behaviour b && b.enableSent) Send(b, "OnRenderImage", cam.targetTexture, null);
 				}
 				Camera.current = null;
 			}

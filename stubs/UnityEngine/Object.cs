@@ -68,7 +68,7 @@ namespace UnityEngine
 			if (original is GameObject go) return Engine.CopyHierarchy(go);
 			if (original is Component c)
 			{
-				GameObject copy = Engine.CopyHierarchy(c.gameObject, out Dictionary<Object, Object> map);
+				Engine.CopyHierarchy(c.gameObject, out Dictionary<Object, Object> map);
 				return map[c];
 			}
 			return original.CloneAsset();

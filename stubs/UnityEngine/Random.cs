@@ -10,7 +10,7 @@ namespace UnityEngine
 		/// <summary>The int overload excludes max; max &lt;= min gives min.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 
-		/// <summary>The float overload includes both ends.</summary>
+		/// <summary>The float overload includes min; max is reached only by rounding.</summary>
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 
 		public static float value { get { return (float)rng.NextDouble(); } }

@@ -6,7 +6,6 @@ namespace UnityEngine
 		public const float Step = 1f / 60f;
 
 		public static float deltaTime { get { return Step * timeScale; } }
-		public static float fixedDeltaTime { get { return Step; } }
 		public static float unscaledDeltaTime { get { return Step; } }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
